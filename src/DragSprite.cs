@@ -242,7 +242,7 @@ public class DragSprite : MonoBehaviour , IDragHandler,IEndDragHandler, IPointer
     private void Detect()
     {
         // Guide steps apply only in Classic mode with EasyLevel 0.
-        if (ProfileManager.userProfile.SelectGameType == BlockGameType.Classic && ProfileManager.userProfile.EasyLevel == 0)
+        if (ProfileManager.userProfile.SelectGameType == GameType.NormalLevel && ProfileManager.userProfile.EasyLevel == 0)
         {
             GameMap.instance.firstGuideFinished();
             GameMap.instance.SecondGuideFinished();

@@ -126,7 +126,7 @@ public class MainGameControl : MonoBehaviour
     {
         isFirstGuide = ProfileManager.userProfile.FirstGuide;
         isFirstTipGuide = ProfileManager.userProfile.FirstTipGuide;
-        if (ProfileManager.userProfile.SelectGameType == GameType.Normal)
+        if (ProfileManager.userProfile.SelectGameType == GameType.NormalLevel)
         {
             // Assumes the scene has an object named "Middle" holding children with these names and
             // DragSprite components.
@@ -242,7 +242,7 @@ public class MainGameControl : MonoBehaviour
 			if(IsPlayOnce)
 			{
 				ForbidDrag ();
-				if(selectGameType == GameType.Normal)
+				if(selectGameType == GameType.NormalLevel)
 				{
 					HSGooglePlayServices.instance.CompleteANormalGame();
 					MapAnimation.Play("MapShake");
@@ -491,7 +491,7 @@ public class MainGameControl : MonoBehaviour
 
     void ReturnBack()
     {
-        if (selectGameType == GameType.Normal)
+        if (selectGameType == GameType.NormalLevel)
         {
             Loading.LoadScene = "LevelSelect";
             SceneManager.LoadScene("Loading");
@@ -569,7 +569,7 @@ public class MainGameControl : MonoBehaviour
                         GetTipsBtn.gameObject.SetActive(false);
                     }
                     isTouchTip = true;
-                    if (ProfileManager.userProfile.SelectGameType == GameType.Normal && ProfileManager.userProfile.SelectMap == 1 && ProfileManager.userProfile.EasyLevel == 1)
+                    if (ProfileManager.userProfile.SelectGameType == GameType.NormalLevel && ProfileManager.userProfile.SelectMap == 1 && ProfileManager.userProfile.EasyLevel == 1)
                     {
                         ProfileManager.userProfile.FirstTipGuide = 1;
                         GameObject blocks = GameObject.Find("Middle");
@@ -617,7 +617,7 @@ public class MainGameControl : MonoBehaviour
                 GetTipsBtn.gameObject.SetActive(false);
             }
             isTouchTip = true;
-            if (ProfileManager.userProfile.SelectGameType == GameType.Normal && ProfileManager.userProfile.SelectMap == 1 && ProfileManager.userProfile.EasyLevel == 1)
+            if (ProfileManager.userProfile.SelectGameType == GameType.NormalLevel && ProfileManager.userProfile.SelectMap == 1 && ProfileManager.userProfile.EasyLevel == 1)
             {
                 ProfileManager.userProfile.FirstTipGuide = 1;
                 GameObject blocks = GameObject.Find("Middle");

@@ -1,0 +1,8 @@
+// Stand-in for the ArabicSupport plug-in, which the game only names in a using directive.
+namespace ArabicSupport
+{
+    public static class ArabicFixer
+    {
+        public static string Fix(string text) { return text; }
+    }
+}
