@@ -182,7 +182,7 @@ public static class Program
         if (!t.gameObject.activeInHierarchy) return;
         var parts = new List<string> { new string(' ', depth * 2) + t.gameObject.name };
         Text text = t.GetComponent<Text>();
-        if (text != null && text.enabled) parts.Add("text=\"" + text.text + "\"");
+        if (text != null) parts.Add("text=\"" + text.text + "\"" + (text.enabled ? "" : " (hidden)"));
         Image image = t.GetComponent<Image>();
         if (image != null && image.enabled && image.shownSprite != null) parts.Add("sprite=" + image.shownSprite.name);
         if (image != null && image.enabled && image.color.a < 1) parts.Add("alpha=" + image.color.a.ToString("0.##", CultureInfo.InvariantCulture));

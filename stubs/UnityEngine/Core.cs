@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
+        internal bool destroyed, dying;
         string objectName;
         public virtual string name { get { return objectName; } set { objectName = value; } }
         public HideFlags hideFlags { get; set; }
@@ -35,7 +35,7 @@ namespace UnityEngine
             Runtime.TransformOf(copy).SetParent(parent, false);
             return copy;
         }
-        public static void Destroy(Object obj) { if (obj) Runtime.pendingDestroy.Add(obj); }
+        public static void Destroy(Object obj) { if (obj) { Runtime.pendingDestroy.Add(obj); obj.dying = true; } }
         public static void DontDestroyOnLoad(Object obj)
         {
             Transform t = Runtime.TransformOf(obj);
@@ -319,6 +319,7 @@ namespace UnityEngine
             if (pendingScene != null) SwitchScene();
             Time.Advance(0.02f);
             var behaviours = Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            behaviours.RemoveAll(Dying);
             foreach (MonoBehaviour mb in behaviours)
                 if (!mb.started && mb.awoken && mb.enabled && !mb.destroyed && mb.owner.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
             foreach (MonoBehaviour mb in behaviours)
@@ -341,6 +342,13 @@ namespace UnityEngine
             pendingDestroy.Clear();
             Input.EndFrame();
             FrameEnded?.Invoke();
+        }
+
+        static bool Dying(MonoBehaviour mb)
+        {
+            if (mb.dying) return true;
+            for (Transform t = mb.transform; t != null; t = t.parent) if (t.gameObject.dying) return true;
+            return false;
         }
 
         internal static void SwitchScene()
