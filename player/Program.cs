@@ -53,7 +53,7 @@ public static class Program
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (w[0])
         {
-            case "click": Click(Resolve(w[1])); break;
+            case "click": Click(Resolve(string.Join(" ", w.Skip(1)))); break;
             case "drag": Drag(Resolve(w[1]), int.Parse(w[2]), int.Parse(w[3])); break;
             case "swipe": Swipe(Resolve(w[1]), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
             case "key":
@@ -63,7 +63,7 @@ public static class Program
                 break;
             case "wait": Frames(Math.Max(1, (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / 0.02f))); break;
             case "call": Call(Resolve(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
-            case "show": Show(w.Length > 1 ? Resolve(w[1]) : null); break;
+            case "show": Show(w.Length > 1 ? Resolve(string.Join(" ", w.Skip(1))) : null); break;
             case "prefs":
                 foreach (var p in PlayerPrefs.All.OrderBy(p => p.Key, StringComparer.Ordinal)) Console.WriteLine(p.Key + "=" + p.Value);
                 break;
@@ -106,8 +106,8 @@ public static class Program
             ExecuteEvents.Execute<IDragHandler>(g, (h, d) => h.OnDrag(d), e);
             Frames(1);
         }
-        ExecuteEvents.Execute<IEndDragHandler>(g, (h, d) => h.OnEndDrag(d), e);
         if (press) ExecuteEvents.Execute<IPointerUpHandler>(g, (h, d) => h.OnPointerUp(d), e);
+        ExecuteEvents.Execute<IEndDragHandler>(g, (h, d) => h.OnEndDrag(d), e);
         Frames(1);
     }
 
@@ -144,8 +144,9 @@ public static class Program
             ExecuteEvents.Execute<IDragHandler>(piece, (h, d) => h.OnDrag(d), e);
             Frames(1);
         }
-        ExecuteEvents.Execute<IEndDragHandler>(piece, (h, d) => h.OnEndDrag(d), e);
+        // As in Unity, the release comes before the end of the drag.
         ExecuteEvents.Execute<IPointerUpHandler>(piece, (h, d) => h.OnPointerUp(d), e);
+        ExecuteEvents.Execute<IEndDragHandler>(piece, (h, d) => h.OnEndDrag(d), e);
         Frames(10);
     }
 

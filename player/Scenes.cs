@@ -66,6 +66,7 @@ public static partial class Scenes
         Runtime.SceneBuilders["Cover"] = BuildCover;
         Runtime.SceneBuilders["Loading"] = BuildLoading;
         Runtime.SceneBuilders["LevelSelect"] = BuildLevelSelect;
+        Runtime.SceneBuilders["Main"] = BuildMain;
         RegisterPrefabs();
     }
 
@@ -396,7 +397,214 @@ public static partial class Scenes
         return page;
     }
 
+    // ---- prefabs ----
+
+    static GameObject Asset(Func<GameObject> make)
+    {
+        GameObject g = null;
+        Runtime.Build(() => g = make(), true);
+        return g;
+    }
+
+    static readonly string[] atlasNames = Enumerable.Range(0, 13).Select(i => "UIAtlas_" + i)
+        .Concat(Enumerable.Range(77, 60).Select(i => "puz_piece_a" + i)).Append("puz_piece_a62_1").ToArray();
+
     static void RegisterPrefabs()
     {
+        Resources.RegisterAll("UIAtlas", atlasNames.Select(n => (UnityEngine.Object)Spr(n)).ToArray());
+        Resources.Register("Prefabs/DragEffect", Asset(() => { GameObject g = UI("DragEffect", null); g.AddComponent<ParticleSystem>(); return g; }));
+        foreach (string line in new[] { "blockhorizonal", "blockvertical" })
+            Resources.Register("Prefabs/" + line, Asset(() => { Image i = Img(line, null); i.tag = "BlockOutline"; return i.gameObject; }));
+        Resources.Register("Five-star praise", Asset(() =>
+        {
+            GameObject g = UI("Five-star praise", null);
+            FiveStarPraise f = g.AddComponent<FiveStarPraise>();
+            Transform bg = Img("DialogBg", g.transform).transform;
+            bg.localScale = Vector3.zero;
+            f.GooglePlayBtn = Btn("GooglePlayBtn", bg, -100, -100);
+            f.CancelBtn = Btn("CancelBtn", bg, 100, -100);
+            return g;
+        }));
+        Resources.Register("SelfAd", Asset(() =>
+        {
+            GameObject g = UI("SelfAd", null);
+            Transform bg = Img("DialogBg", g.transform).transform;
+            bg.localScale = Vector3.zero;
+            Wire(Btn("closeBtn", bg, 250, 250), () => UnityEngine.Object.Destroy(g));
+            return g;
+        }));
+    }
+
+    // ---- Main ----
+
+    static void BuildMain()
+    {
+        Transform canvas = Canvas("Main");
+        MainGameControl game = canvas.gameObject.AddComponent<MainGameControl>();
+        MainSceneAnimation anim = canvas.gameObject.AddComponent<MainSceneAnimation>();
+        GameObject camera = new GameObject("Main Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<GameCamera>();
+
+        anim.top = Img("top", canvas, null, 0, 700).gameObject;
+        anim.coin = Img("coin", anim.top.transform, null, -150, 100).gameObject;
+        game.coinsCount = Txt("coinsCount", anim.coin.transform);
+        anim.star = Img("star", anim.top.transform, null, 150, 100).gameObject;
+        game.starCount = Txt("starCount", anim.star.transform);
+        game.NowLevel = Txt("NowLevel", anim.top.transform, "", 0, -60);
+
+        GameObject mapParent = UI("MapRoot", canvas, 0, 200);
+        game.MapAnimation = Anim(mapParent, "MapShake");
+        game.MapAnimation.clips[0].events.Add((1f, "MapShakeOver"));
+        mapParent.AddComponent<MapAnimationEvent>();
+        GameObject map = UI("Map", mapParent.transform);
+        game.gameMap = map.AddComponent<GameMap>();
+        game.gameMap.BigMap = Asset(() =>
+        {
+            Image cell = Img("Cell", null, "UIAtlas_12");
+            cell.tag = "Sprite";
+            cell.gameObject.AddComponent<SpriteClass>();
+            cell.gameObject.AddComponent<SpriteDiffusion>();
+            return cell.gameObject;
+        });
+        game.gameMap.HorizontalLine = Asset(() => Img("HorizontalLine", null).gameObject);
+        game.gameMap.VerticalLine = Asset(() => Img("VerticalLine", null).gameObject);
+        game.gameMap.MapOutLine = UI("MapOutLine", mapParent.transform);
+        GameObject tips = UI("MapTips", mapParent.transform);
+        game.mapTips = tips.AddComponent<MapTips>();
+        game.mapTips.BigMap = Asset(() =>
+        {
+            Image cell = Img("TipCell", null, "UIAtlas_12");
+            cell.gameObject.AddComponent<SpriteTipsClass>();
+            cell.gameObject.AddComponent<CanvasGroup>();
+            return cell.gameObject;
+        });
+
+        GameObject middle = UI("Middle", canvas, 0, -330);
+        game.middle = middle;
+        game.drawBlock = middle.AddComponent<DrawBlockComponent>();
+        game.drawBlock.multipleBlocksLayout = middle.AddComponent<MultipleBlocksLayout>();
+        game.drawBlock.component = Asset(() =>
+        {
+            Image piece = Img("DragBlockComponent", null, "piece_bg");
+            piece.gameObject.AddComponent<DragSprite>();
+            return piece.gameObject;
+        });
+        game.drawBlock.blockCell = Asset(() =>
+        {
+            Image cell = Img("BlockCell", null, "UIAtlas_12");
+            cell.gameObject.AddComponent<SpriteClass>();
+            cell.gameObject.AddComponent<DetectCellMap>();
+            return cell.gameObject;
+        });
+        game.drawBlock.cellShadow = game.drawBlock.blockCell;
+
+        anim.bottom = UI("bottom", canvas, 0, -600).gameObject;
+        Transform bottom = anim.bottom.transform;
+        game.settingBtn = Btn("settingBtn", bottom, -270, 0);
+        anim.setting = game.settingBtn.gameObject;
+        game.BackBtn = Btn("BackBtn", bottom, -90, 0);
+        anim.back = game.BackBtn.gameObject;
+        game.RestartBtn = Btn("RestartBtn", bottom, 90, 0);
+        anim.restart = game.RestartBtn.gameObject;
+        game.GetTipsBtn = Btn("GetTipsBtn", bottom, 270, 0);
+        anim.tips = game.GetTipsBtn.gameObject;
+        game.tipsCount = Txt("tipsCount", game.GetTipsBtn.transform);
+        game.LightAnimation = Anim(game.GetTipsBtn.gameObject, "Hint");
+
+        GameObject particles = UI("Particles", canvas);
+        game.paticle = particles.AddComponent<ParticleTest>();
+        UI("Fireworks", particles.transform).AddComponent<ParticleSystem>();
+
+        game.GameOverPanel = GameOverPanel(canvas);
+        game.DailyTaskGameOver = DailyGameOverPanel(canvas);
+        game.Shop = ShopPanel(canvas).gameObject;
+        game.SettingsBg = Settings(canvas).SettingsBG;
+        game.moreGame = MoreGames(canvas);
+        game.dialogBg = game.moreGame.transform.Find("DialogBg").gameObject;
+        game.ExitDialog = ExitDialog(canvas, game.moreGame);
+        WatchAdTipInfo(canvas);
+    }
+
+    static Animation Clip(Transform parent, string name, string clip, bool button = false)
+    {
+        Image i = Img(name, parent);
+        if (button) i.gameObject.AddComponent<Button>();
+        return Anim(i.gameObject, clip);
+    }
+
+    static GameObject GameOverPanel(Transform canvas)
+    {
+        GameObject panel = UI("GameOverPanel", canvas, 0, 0, false);
+        GameOver over = panel.AddComponent<GameOver>();
+        Image bg = Img("BG", panel.transform);
+        bg.transform.localScale = Vector3.zero;
+        bg.color = new Color(1, 1, 1, 0);
+        Transform b = bg.transform;
+        over.ThreeBannersAnima = Clip(b, "ThreeBanners", "GameOverStar");
+        over.threeStar = UI("threeStar", b, 0, 150);
+        StarAniam stars = over.threeStar.AddComponent<StarAniam>();
+        stars.child = new[] { Clip(over.threeStar.transform, "Sha1", "Sha"), Clip(over.threeStar.transform, "Sha2", "Sha"), Clip(over.threeStar.transform, "Sha3", "Sha") };
+        over.firstStarAnima = Img("firstStarAnima", b, null, -200, 300, false);
+        over.secondStarAnima = Img("secondStarAnima", b, null, 0, 300, false);
+        over.thridStarAnima = Img("thridStarAnima", b, null, 200, 300, false);
+        foreach (Image star in new[] { over.firstStarAnima, over.secondStarAnima, over.thridStarAnima })
+        {
+            star.transform.localScale = new Vector3(3, 3, 3);
+            star.color = new Color(1, 1, 1, 0);
+        }
+        over.reachProgress = Txt("reachProgress", b, "", 0, 60);
+        Anim(over.reachProgress.gameObject, "GameOverStar");
+        over.bonusImage = Clip(b, "bonusImage", "GameOverStar");
+        over.ShowText = Txt("ShowText", over.bonusImage.transform);
+        over.coinReward = Txt("coinReward", over.bonusImage.transform, "", 0, -40);
+        over.tipsAnima = Clip(b, "tipsAnima", "GameOverAD");
+        over.WatchAdAnima = Anim(Clip(b, "WatchAdAnima", "GameOverAD", true).gameObject, "AdAniam");
+        over.CoverImage = Img("CoverImage", b, null, -200, -700);
+        over.nextImage = Img("nextImage", b, null, 0, -700);
+        over.restarImage = Img("restarImage", b, null, 200, -700);
+        foreach (Image i in new[] { over.CoverImage, over.nextImage, over.restarImage }) i.gameObject.AddComponent<Button>();
+        over.FaceBook = Img("FaceBook", b, null, 0, -900);
+        FaceBookButtonImage fb = over.FaceBook.gameObject.AddComponent<FaceBookButtonImage>();
+        fb.coin = Img("coin", over.FaceBook.transform).gameObject;
+        fb.tips = Img("tips", over.FaceBook.transform).gameObject;
+        over.AdRewardImage = RewardPopup(panel.transform);
+        return panel;
+    }
+
+    static Image RewardPopup(Transform parent)
+    {
+        Image popup = Img("AdRewardImage", parent, null, 0, 0, false);
+        Img("RewardUI", popup.transform).transform.localScale = Vector3.zero;
+        return popup;
+    }
+
+    static GameObject DailyGameOverPanel(Transform canvas)
+    {
+        GameObject panel = UI("DailyTaskGameOver", canvas, 0, 0, false);
+        GameOverDailyTask over = panel.AddComponent<GameOverDailyTask>();
+        Image bg = Img("BG", panel.transform);
+        bg.transform.localScale = Vector3.zero;
+        bg.color = new Color(1, 1, 1, 0);
+        Transform b = bg.transform;
+        over.DailyTaskBg = b.gameObject;
+        over.threeStar = Clip(b, "threeStar", "GameOverStar");
+        over.firstStar = Img("firstStar", b, null, -200, 300, false);
+        over.secondStar = Img("secondStar", b, null, 0, 300, false);
+        over.thridStar = Img("thridStar", b, null, 200, 300, false);
+        foreach (Image star in new[] { over.firstStar, over.secondStar, over.thridStar })
+        {
+            star.transform.localScale = new Vector3(3, 3, 3);
+            star.color = new Color(1, 1, 1, 0);
+        }
+        over.coinAdd = Clip(b, "coinAdd", "GameOverStar");
+        over.Count = Txt("Count", over.coinAdd.transform);
+        over.tipsAnima = Clip(b, "tipsAnima", "GameOverAD");
+        over.WatchAdAnima = Anim(Clip(b, "WatchAdAnima", "GameOverAD", true).gameObject, "AdAniam");
+        over.closeInit = Img("closeInit", b, null, 0, -700).gameObject;
+        over.close = Btn("close", over.closeInit.transform).gameObject;
+        over.facebook = Btn("facebook", b, 0, -900);
+        over.AdRewardImage = RewardPopup(panel.transform);
+        return panel;
     }
 }

@@ -241,13 +241,17 @@ public class DragSprite : MonoBehaviour , IDragHandler,IEndDragHandler, IPointer
 
     private void Detect()
     {
-        // Guide steps apply only in Classic mode with EasyLevel 0.
+        // Guide steps apply only to normal levels with EasyLevel 0; the four steps done mark the guide done.
         if (ProfileManager.userProfile.SelectGameType == GameType.NormalLevel && ProfileManager.userProfile.EasyLevel == 0)
         {
             GameMap.instance.firstGuideFinished();
             GameMap.instance.SecondGuideFinished();
             GameMap.instance.thridGuideFinished();
             GameMap.instance.fourGuideFinished();
+            if (GameMap.instance.FirstOver && GameMap.instance.SecondOver && GameMap.instance.ThridOver && GameMap.instance.FourOver)
+            {
+                ProfileManager.userProfile.FirstGuide = 1;
+            }
         }
 
     }

@@ -45,8 +45,8 @@ public sealed class PlayerRun : IDisposable
         int i = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
         if (i < 0) return "";
         string rest = output.Substring(i + command.Length + 3);
-        int next = rest.IndexOf("\n> ", StringComparison.Ordinal);
-        return next < 0 ? rest : rest.Substring(0, next + 1);
+        int next = rest.StartsWith("> ", StringComparison.Ordinal) ? -1 : rest.IndexOf("\n> ", StringComparison.Ordinal);
+        return rest.StartsWith("> ", StringComparison.Ordinal) ? "" : next < 0 ? rest : rest.Substring(0, next + 1);
     }
 
     public void Dispose() { if (Directory.Exists(Data)) Directory.Delete(Data, true); }
