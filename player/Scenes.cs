@@ -67,6 +67,7 @@ public static partial class Scenes
         Runtime.SceneBuilders["Loading"] = BuildLoading;
         Runtime.SceneBuilders["LevelSelect"] = BuildLevelSelect;
         Runtime.SceneBuilders["Main"] = BuildMain;
+        Runtime.SceneBuilders["DailyTask"] = BuildDailyTask;
         RegisterPrefabs();
     }
 
@@ -433,6 +434,12 @@ public static partial class Scenes
             Wire(Btn("closeBtn", bg, 250, 250), () => UnityEngine.Object.Destroy(g));
             return g;
         }));
+        Resources.Register("ToManyRequest", Asset(() =>
+        {
+            Image toast = Img("ToManyRequest", null);
+            toast.gameObject.AddComponent<TooManyRequestMove>().message = Txt("message", toast.transform);
+            return toast.gameObject;
+        }));
     }
 
     // ---- Main ----
@@ -606,5 +613,57 @@ public static partial class Scenes
         over.facebook = Btn("facebook", b, 0, -900);
         over.AdRewardImage = RewardPopup(panel.transform);
         return panel;
+    }
+
+    // ---- DailyTask ----
+
+    static readonly int[] taskStars = { 1, 10, 20, 30 };
+
+    static void BuildDailyTask()
+    {
+        Transform canvas = Canvas("DailyTask");
+        TaskSettings ts = canvas.gameObject.AddComponent<TaskSettings>();
+        DailyTaskAnimation anim = canvas.gameObject.AddComponent<DailyTaskAnimation>();
+        anim.TopBgPos = UI("TopBgPos", canvas, 0, 560);
+        anim.CoinAnimaPos = UI("CoinAnimaPos", canvas, -150, 660);
+        anim.StarAnimaPos = UI("StarAnimaPos", canvas, 150, 660);
+        anim.TopBg = Img("TopBg", canvas, null, 0, 700).gameObject;
+        anim.CoinAnima = Img("CoinAnima", anim.TopBg.transform, null, -150, 200).gameObject;
+        ts.Coins = Txt("Coins", anim.CoinAnima.transform);
+        anim.StarAnima = Img("StarAnima", anim.TopBg.transform, null, 150, 200).gameObject;
+        ts.Star = Txt("Star", anim.StarAnima.transform);
+
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject item = Img(tiers[i] + "Task", canvas, null, 0, 300 - i * 200).gameObject;
+            TaskItem task = item.AddComponent<TaskItem>();
+            task.type = (LevelType)i;
+            task.payStar = taskStars[i];
+            task.startSprite = Spr("task_start");
+            task.graySprite = Spr("task_gray");
+            task.startGame = Btn("startGame", item.transform, 200, 0);
+            task.countDown = Txt("countDown", task.startGame.transform);
+            task.lockImg = Img("lockImg", item.transform, null, -200, 0);
+        }
+
+        anim.bottomInit = UI("bottomInit", canvas, 0, -560);
+        anim.settingsInit = UI("settingsInit", canvas, -250, -560);
+        anim.backInit = UI("backInit", canvas, 250, -560);
+        anim.watchAdPos = UI("watchAdPos", canvas, 300, -420);
+        anim.bottom = UI("bottom", canvas, 0, -700);
+        ts.SettingBtn = Btn("SettingBtn", anim.bottom.transform, -250, -100);
+        anim.setting = ts.SettingBtn.gameObject;
+        ts.CloseBtn = Btn("CloseBtn", anim.bottom.transform, 250, -100);
+        anim.back = ts.CloseBtn.gameObject;
+        ts.WatchAdBtn = Btn("WatchAdBtn", canvas, 500, -420);
+        anim.watchAd = ts.WatchAdBtn.gameObject;
+        anim.watchAd.transform.localScale = Vector3.zero;
+        ts.AdRewardImage = Img("AdRewardImage", canvas, null, 0, 0, false);
+        ts.AdRewardImage.transform.localScale = Vector3.zero;
+        ts.RewardCoin = Txt("RewardCoin", ts.AdRewardImage.transform);
+
+        ts.SettingBg = Settings(canvas).SettingsBG;
+        ts.moreGame = MoreGames(canvas);
+        ts.ExitDialog = ExitDialog(canvas, ts.moreGame);
     }
 }

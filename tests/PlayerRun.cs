@@ -28,6 +28,39 @@ public sealed class PlayerRun : IDisposable
         return output.Result;
     }
 
+    /// <summary>Starts the player and plays commands a batch at a time, so that later commands can follow what it printed.</summary>
+    public Session Start()
+    {
+        var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+        foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", Data }) start.ArgumentList.Add(a);
+        return new Session(Process.Start(start));
+    }
+
+    public sealed class Session : IDisposable
+    {
+        readonly Process process;
+        public Session(Process process) { this.process = process; }
+
+        /// <summary>Plays the commands and returns what they printed.</summary>
+        public string Play(params string[] commands)
+        {
+            foreach (string c in commands.Append("show end-of-batch")) process.StandardInput.WriteLine(c);
+            var output = new System.Text.StringBuilder();
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && line != "error: no active object at end-of-batch") output.Append(line).Append('\n');
+            return output.ToString();
+        }
+
+        public void Dispose()
+        {
+            process.StandardInput.WriteLine("quit");
+            process.StandardInput.Close();
+            process.StandardOutput.ReadToEnd();
+            process.WaitForExit(60000);
+            process.Dispose();
+        }
+    }
+
     /// <summary>Sets saved values in the data folder's prefs file, as a person editing it would.</summary>
     public void Edit(params (string key, string value)[] values)
     {
