@@ -195,13 +195,14 @@ public static partial class Scenes
         GameObject purchase = Dialog("PurchaseDialog", panel.transform);
         GameObject success = Dialog("PurchaseSuccess", panel.transform);
         GameObject shortage = Dialog("CoinStorage", panel.transform);
-        int[] counts = { 5, 15, 30 }, prices = { 100, 250, 450 };
+        // Price is the number of tips an item gives and Count its cost in coins.
+        int[] tips = { 5, 15, 30 }, costs = { 100, 250, 450 };
         for (int i = 0; i < 3; i++)
         {
             GameObject item = UI("shopItem" + (i + 1), shop.ChildBG, 0, 250 - i * 150);
             shopItem si = item.AddComponent<shopItem>();
-            si.Count = counts[i];
-            si.Price = prices[i];
+            si.Price = tips[i];
+            si.Count = costs[i];
             si.buygoodsBtn = Btn("buygoodsBtn", item.transform, 200, 0);
             si.PurchaseDialog = purchase;
             si.PurchaseSuccess = success;
@@ -252,6 +253,7 @@ public static partial class Scenes
             themeItem it = item.AddComponent<themeItem>();
             it.style = (SpriteStyle)i;
             it.count = i == 0 ? 0 : 100 + i * 100;
+            it.isUnlock = i == 0;
             it.tipsInfo = tips;
             it.onSprite = Spr("theme_item_on");
             it.offSprite = Spr("theme_item_off");
