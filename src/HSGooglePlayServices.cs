@@ -201,13 +201,13 @@ public class HSGooglePlayServices : MonoBehaviour
 	public void StageClearHardLevel()
 	{
 		Debug.Log("通关专家关卡");
-		this.UnlockAchievement("ACHIEVEMENT_ID_UNLOCK_HARD_LEVEL");
+		this.UnlockAchievement("ACHIEVEMENT_ID_CLEAR_HARD_LEVEL");
 	}
 
 	public void StageClearChallengeLevel()
 	{
 		Debug.Log("通关大师关卡");
-		this.UnlockAchievement("ACHIEVEMENT_ID_UNLOCK_CHALLENGE_LEVEL");
+		this.UnlockAchievement("ACHIEVEMENT_ID_CLEAR_CHALLENGE_LEVEL");
 	}
 
 	public void WatchRewardAdMission()

@@ -49,7 +49,8 @@ public class DailyTaskTests
         using (var game = run.Start())
         {
             output = game.Play("click DailyQuest", "wait 3", "click EasyTask/startGame", "wait 3");
-            output = game.Play(Solve(output).Concat(new[] { "prefs", "wait 2.5", "show Count", "click close", "wait 4", "show EasyTask" }).ToArray());
+            output = game.Play(Solve(output).Concat(new[] { "prefs", "wait 2.5", "show Count", "click WatchAdAnima", "wait 5", "show Count", "click close", "wait 4", "show EasyTask",
+                "click WatchAdBtn", "wait 5", "show Coins" }).ToArray());
         }
         Assert.Contains("achievement: ACHIEVEMENT_ID_COMPLETE_DAILY_TASK", output);
         Assert.Contains("Coin=50\n", PlayerRun.After(output, "prefs"));
@@ -57,7 +58,10 @@ public class DailyTaskTests
         Assert.Contains("scene: DailyTask", PlayerRun.After(output, "wait 4"));
         Assert.Matches("startGame sprite=task_gray\n    countDown text=\"01:59:5\\d\"\n", PlayerRun.After(output, "show EasyTask"));
         Assert.Contains("EasytargetTime=", run.Prefs);
-        Assert.Contains("Coin=50\n", run.Prefs);
+        string[] counts = Regex.Matches(output, "Count text=\"(\\d+)\"").Select(m => m.Groups[1].Value).ToArray();
+        Assert.InRange(int.Parse(counts[1]), 140, 160);
+        Assert.Contains("ad: AppLovin rewarded video", PlayerRun.After(output, "click WatchAdBtn"));
+        Assert.InRange(int.Parse(Regex.Match(PlayerRun.After(output, "show Coins"), "\\d+").Value), 230, 270);
 
         output = run.Play("show DailyQuest", "wait 1", "show DailyQuest");
         Assert.Equal("DailyQuest sprite=DailyQuest\n", PlayerRun.After(output, "show DailyQuest"));
