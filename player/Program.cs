@@ -175,10 +175,12 @@ public static class Program
     static void Show(GameObject root)
     {
         var roots = root != null ? new List<GameObject> { root } : Runtime.LiveObjects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList();
-        foreach (GameObject g in roots) Show(g.transform, 0);
+        foreach (GameObject g in roots) Show(g.transform, 0, root != null);
     }
 
-    static void Show(Transform t, int depth)
+    static string Number(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
+
+    static void Show(Transform t, int depth, bool at = false)
     {
         if (!t.gameObject.activeInHierarchy) return;
         var parts = new List<string> { new string(' ', depth * 2) + t.gameObject.name };
@@ -202,6 +204,9 @@ public static class Program
                 if (f != null && f.FieldType == typeof(bool) && (bool)f.GetValue(c)) parts.Add(flag == "isLock" ? "locked" : "hidden");
             }
         }
+        Camera camera = t.GetComponent<Camera>();
+        if (camera != null) parts.Add("size=" + Number(camera.orthographicSize));
+        if (at) parts.Add("at=" + Number(t.localPosition.x) + "," + Number(t.localPosition.y));
         Console.WriteLine(string.Join(" ", parts));
         foreach (Transform child in t) Show(child, depth + 1);
     }

@@ -64,6 +64,6 @@ public class DailyTaskTests
         Assert.InRange(int.Parse(Regex.Match(PlayerRun.After(output, "show Coins"), "\\d+").Value), 230, 270);
 
         output = run.Play("show DailyQuest", "wait 1", "show DailyQuest");
-        Assert.Equal("DailyQuest sprite=DailyQuest\n", PlayerRun.After(output, "show DailyQuest"));
+        Assert.Matches("^DailyQuest sprite=DailyQuest at=[-0-9.,]+\n$", PlayerRun.After(output, "show DailyQuest"));
     }
 }

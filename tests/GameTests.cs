@@ -44,6 +44,8 @@ public class GameTests
         string panel = output.Substring(output.IndexOf("> wait 0.8"));
         Assert.Contains("reachProgress text=\"0.5%\"", panel);
         Assert.Contains("ShowText text=\"10\"", panel);
+        Assert.Contains("FaceBook sprite=FaceBook\n      tips sprite=tips\n", panel);
+        Assert.Equal(3, Regex.Matches(output, "animation: Sha\n").Count);
         Assert.Contains("Coin=0\n", PlayerRun.After(output, "prefs"));
         string paid = output.Substring(output.LastIndexOf("> prefs"));
         Assert.Contains("Coin=10\n", paid);

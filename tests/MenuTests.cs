@@ -52,7 +52,7 @@ public class MenuTests
         Assert.Contains("NormalBtn sprite=tier_locked interactable=false", tiers);
         Assert.Contains("HardBtn sprite=tier_locked interactable=false", tiers);
         Assert.Contains("ChallengeBtn sprite=tier_locked interactable=false", tiers);
-        Assert.Contains("Level1 sprite=level_current\n  txt text=\"1\"\n", PlayerRun.After(output, "show Level1"));
+        Assert.Contains("Level1 sprite=level_current at=-200,300\n  txt text=\"1\"\n", PlayerRun.After(output, "show Level1"));
         Assert.Contains("lockedImage", PlayerRun.After(output, "show Level2"));
         Assert.Contains("sound: ClickNot", PlayerRun.After(output, "click Level2"));
         Assert.Contains("dotBig", PlayerRun.After(output, "show Easy/Dots/dot2"));
@@ -61,8 +61,8 @@ public class MenuTests
 
         run.Edit(("EasyLevel", "20"));
         output = run.Play("click PlayBtn", "wait 3", "show Level5", "show Level6", "show FourTypeSelect", "click NormalBtn", "wait 0.2", "show Normal/Dots/dot1", "click EasyBtn", "click Level1", "wait 3");
-        Assert.Contains("Level5 sprite=level_cleared\n  txt text=\"20\"\n  star", PlayerRun.After(output, "show Level5"));
-        Assert.Contains("Level6 sprite=level_current\n  txt text=\"21\"", PlayerRun.After(output, "show Level6"));
+        Assert.Contains("Level5 sprite=level_cleared at=0,150\n  txt text=\"20\"\n  star", PlayerRun.After(output, "show Level5"));
+        Assert.Contains("Level6 sprite=level_current at=200,150\n  txt text=\"21\"", PlayerRun.After(output, "show Level6"));
         Assert.Contains("NormalBtn sprite=tier_unlocked\n", PlayerRun.After(output, "show FourTypeSelect"));
         Assert.Contains("dotBig", PlayerRun.After(output, "show Normal/Dots/dot1"));
         Assert.Contains("scene: Main", output.Substring(output.IndexOf("> click Level1")));

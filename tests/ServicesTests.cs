@@ -35,7 +35,7 @@ public class ServicesTests
         string output = run.Play("click ShopBtn", "wait 0.5", "click watchAd", "wait 0.4", "show WatchAdTipInfo", "click Shop/Bg/closeBtn", "wait 0.5",
             "click ThemeBtn", "wait 0.5", "click themeItem6", "wait 0.5", "click failedByGoods/watchAd", "wait 0.5", "show TipsInfo", "prefs",
             "call ADTest ADTest.HideGoogleBanner", "call ADTest ADTest.ShowGoogleBanner", "call ADTest ADTest.ShowInterstitialad", "wait 0.5", "show SelfAd(Clone)", "call ADTest ADTest.ShowVungleRewardAd");
-        Assert.Equal("WatchAdTipInfo sprite=WatchAdTipInfo\n", PlayerRun.After(output, "show WatchAdTipInfo"));
+        Assert.Equal("WatchAdTipInfo sprite=WatchAdTipInfo at=0,0\n", PlayerRun.After(output, "show WatchAdTipInfo"));
         Assert.Matches("ShowText text=\"(9\\d|10\\d|110)\"", PlayerRun.After(output, "show TipsInfo"));
         Assert.Contains("Tips=6", PlayerRun.After(output, "prefs"));
         Assert.Matches("Coin=(9\\d|10\\d|110)\n", PlayerRun.After(output, "prefs"));

@@ -40,7 +40,7 @@ public class ShopTests
         Assert.Contains("LockedImage sprite=theme_item_on\n  OnOff sprite=theme_on", PlayerRun.After(chosen, "show themeItem2"));
         string shortage = output.Substring(output.IndexOf("> click themeItem6"));
         Assert.Contains("failedByGoods", PlayerRun.After(shortage, "show TipsInfo"));
-        Assert.Equal("TipsInfo\n", PlayerRun.After(output.Substring(output.IndexOf("> click failedByGoods")), "show TipsInfo"));
+        Assert.Equal("TipsInfo at=0,0\n", PlayerRun.After(output.Substring(output.IndexOf("> click failedByGoods")), "show TipsInfo"));
         Assert.Contains("sprite=puz_piece_a77", PlayerRun.After(output, "show DragBlockComponent0"));
         Assert.Contains("Coin=300", run.Prefs);
         Assert.Contains("UnlockGemstone=1", run.Prefs);
