@@ -323,16 +323,10 @@ public static partial class Scenes
         anim.ChallengeAnima2 = Anim(panels[3], "NormalAppeared");
 
         anim.bottom = UI("bottom", canvas, 0, -700).gameObject;
-        ls.SettingBtn = Btn("SettingBtn", anim.bottom.transform, -250, -100);
+        (ls.SettingBtn, ls.CloseBtn, ls.WatchAdBtn, ls.AdRewardImage, ls.RewardCoin) = BottomBar(canvas, anim.bottom.transform, -450);
         anim.setting = ls.SettingBtn.gameObject;
-        ls.CloseBtn = Btn("CloseBtn", anim.bottom.transform, 250, -100);
         anim.back = ls.CloseBtn.gameObject;
-        ls.WatchAdBtn = Btn("WatchAdBtn", canvas, 500, -450);
         anim.watchAd = ls.WatchAdBtn.gameObject;
-        anim.watchAd.transform.localScale = Vector3.zero;
-        ls.AdRewardImage = Img("AdRewardImage", canvas, null, 0, 0, false);
-        ls.AdRewardImage.transform.localScale = Vector3.zero;
-        ls.RewardCoin = Txt("RewardCoin", ls.AdRewardImage.transform);
 
         GameObject notice = UI("congrationTips", canvas, 0, 0, false);
         CongratulationTips tips = notice.AddComponent<CongratulationTips>();
@@ -345,6 +339,16 @@ public static partial class Scenes
         ls.SettingBg = Settings(canvas).SettingsBG;
         ls.moreGame = MoreGames(canvas);
         ls.ExitDialog = ExitDialog(canvas, ls.moreGame);
+    }
+
+    /// <summary>The settings and close buttons of a bottom bar, the watch-ad button that slides in, and its reward popup.</summary>
+    static (Button, Button, Button, Image, Text) BottomBar(Transform canvas, Transform bottom, float adY)
+    {
+        Button watchAd = Btn("WatchAdBtn", canvas, 500, adY);
+        watchAd.transform.localScale = Vector3.zero;
+        Image reward = Img("AdRewardImage", canvas, null, 0, 0, false);
+        reward.transform.localScale = Vector3.zero;
+        return (Btn("SettingBtn", bottom, -250, -100), Btn("CloseBtn", bottom, 250, -100), watchAd, reward, Txt("RewardCoin", reward.transform));
     }
 
     static GameObject LevelPanel(Transform canvas, int tier)
@@ -653,16 +657,10 @@ public static partial class Scenes
         anim.backInit = UI("backInit", canvas, 250, -560);
         anim.watchAdPos = UI("watchAdPos", canvas, 300, -420);
         anim.bottom = UI("bottom", canvas, 0, -700);
-        ts.SettingBtn = Btn("SettingBtn", anim.bottom.transform, -250, -100);
+        (ts.SettingBtn, ts.CloseBtn, ts.WatchAdBtn, ts.AdRewardImage, ts.RewardCoin) = BottomBar(canvas, anim.bottom.transform, -420);
         anim.setting = ts.SettingBtn.gameObject;
-        ts.CloseBtn = Btn("CloseBtn", anim.bottom.transform, 250, -100);
         anim.back = ts.CloseBtn.gameObject;
-        ts.WatchAdBtn = Btn("WatchAdBtn", canvas, 500, -420);
         anim.watchAd = ts.WatchAdBtn.gameObject;
-        anim.watchAd.transform.localScale = Vector3.zero;
-        ts.AdRewardImage = Img("AdRewardImage", canvas, null, 0, 0, false);
-        ts.AdRewardImage.transform.localScale = Vector3.zero;
-        ts.RewardCoin = Txt("RewardCoin", ts.AdRewardImage.transform);
 
         ts.SettingBg = Settings(canvas).SettingsBG;
         ts.moreGame = MoreGames(canvas);

@@ -89,9 +89,10 @@ public class GameTests
     public void RestartPutsEveryPieceBackAndEmptiesTheBoard()
     {
         using var run = AfterGuide(("EasyLevel", "4"));
-        string output = run.Play("click PlayBtn", "wait 3", "click Level5", "wait 3", "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "click RestartBtn", "wait 0.5", "show Middle", "show Map");
+        string output = run.Play("click PlayBtn", "wait 3", "click Level5", "wait 3", "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "click RestartBtn", "wait 0.5", "show Middle", "show Map", "click BackBtn", "wait 4");
         Assert.Equal(7, Regex.Matches(PlayerRun.After(output, "show Middle"), "DragBlockComponent\\d sprite=piece_bg scale=0.5\n").Count);
         Assert.DoesNotContain("locked", PlayerRun.After(output, "show Map"));
+        Assert.Contains("scene: Loading\nscene: LevelSelect", PlayerRun.After(output, "click BackBtn") + PlayerRun.After(output, "wait 4"));
     }
 
     static readonly string[] FifthEasyPieces = { "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "drag DragBlockComponent2 1 2", "drag DragBlockComponent3 2 1",
@@ -101,8 +102,9 @@ public class GameTests
     public void TheFinishPanelAdvancesTheLevelAndTheRatingPromptOpensTheStoreOnce()
     {
         using var run = AfterGuide(("EasyLevel", "4"));
-        string output = run.Play(Commands("click PlayBtn", "wait 3", "click Level5", "wait 3", FifthEasyPieces, "wait 6", "show DialogBg", "click GooglePlayBtn", "click nextImage", "wait 4", "show NowLevel"));
+        string output = run.Play(Commands("click PlayBtn", "wait 3", "click Level5", "wait 3", FifthEasyPieces, "wait 6", "click GooglePlayBtn", "click CancelBtn", "wait 0.5", "show Five-star praise(Clone)", "click nextImage", "wait 4", "show NowLevel"));
         Assert.Contains("open url: https://play.google.com/store/apps/details?id=com.example.blockpuzzle", PlayerRun.After(output, "click GooglePlayBtn"));
+        Assert.Contains("error: no active object at Five-star praise(Clone)", PlayerRun.After(output, "show Five-star praise(Clone)"));
         Assert.Contains("NowLevel text=\"E-6\"", output);
         Assert.Contains("EasyLevel=5", run.Prefs);
         Assert.Contains("FirstGiveParise=1", run.Prefs);

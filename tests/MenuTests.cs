@@ -8,7 +8,7 @@ public class MenuTests
     public void LaunchSavesDefaultsStartsTheServicesAndALaterLaunchLoadsTheSave()
     {
         using var run = new PlayerRun();
-        string output = run.Play("show DailyQuest", "wait 1", "show DailyQuest", "prefs");
+        string output = run.Play("show DailyQuest", "show titleLogo", "wait 1", "show DailyQuest", "show titleLogo", "prefs");
         Assert.Contains("analytics: session start", output);
         Assert.Contains("analytics: com.example.blockpuzzle/Mobile/720 x 1280 @ 60Hz", output);
         Assert.Contains("play games: silent sign-in succeeded", output);
@@ -16,6 +16,7 @@ public class MenuTests
         Assert.Contains("language: English", output);
         Assert.True(output.IndexOf("animation: ButtonAppeared") < output.IndexOf("animation: ButtonLoop"));
         Assert.NotEqual(PlayerRun.After(output, "show DailyQuest"), PlayerRun.After(output.Substring(output.IndexOf("> wait 1")), "show DailyQuest"));
+        Assert.NotEqual(PlayerRun.After(output, "show titleLogo"), PlayerRun.After(output.Substring(output.IndexOf("> wait 1")), "show titleLogo"));
         string prefs = PlayerRun.After(output, "prefs");
         Assert.Contains("Tips=5", prefs);
         Assert.Contains("UnlockEasyLevel=1", prefs);
