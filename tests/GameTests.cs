@@ -7,10 +7,10 @@ public class GameTests
     static readonly string[] OpenFirstLevel = { "click PlayBtn", "wait 3", "click Level1", "wait 3" };
     static readonly string[] GuidePieces = { "drag DragBlockComponent0 3 2", "drag DragBlockComponent1 3 1", "drag DragBlockComponent2 0 0", "drag DragBlockComponent3 0 2" };
 
-    static string[] Commands(params object[] parts) { return parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray(); }
+    public static string[] Commands(params object[] parts) { return parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray(); }
 
     /// <summary>A save past the guide, with these saved values.</summary>
-    static PlayerRun AfterGuide(params (string, string)[] values)
+    public static PlayerRun AfterGuide(params (string, string)[] values)
     {
         var run = new PlayerRun();
         run.Play();
@@ -95,7 +95,7 @@ public class GameTests
         Assert.Contains("scene: Loading\nscene: LevelSelect", PlayerRun.After(output, "click BackBtn") + PlayerRun.After(output, "wait 4"));
     }
 
-    static readonly string[] FifthEasyPieces = { "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "drag DragBlockComponent2 1 2", "drag DragBlockComponent3 2 1",
+    public static readonly string[] FifthEasyPieces = { "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "drag DragBlockComponent2 1 2", "drag DragBlockComponent3 2 1",
         "drag DragBlockComponent4 3 1", "drag DragBlockComponent5 3 3", "drag DragBlockComponent6 4 2" };
 
     [Fact]
@@ -134,5 +134,24 @@ public class GameTests
         Assert.Contains("label text=\"Unlock Normal difficulty\"", PlayerRun.After(output, "show congrationTips"));
         Assert.Contains("UnlockNormalLevel=1", run.Prefs);
         Assert.Contains("LevelType=Normal", run.Prefs);
+    }
+}
+
+/// <summary>Its own class, so that its minute of waiting runs beside the other tests.</summary>
+public class InterstitialTests
+{
+    [Fact]
+    public void AfterAMinuteAnInterstitialShowsInsteadOfTheRatingPrompt()
+    {
+        using var run = GameTests.AfterGuide(("EasyLevel", "4"));
+        string output;
+        using (var game = run.Start())
+        {
+            game.Play(GameTests.Commands("wait 31", "click PlayBtn", "wait 4", "click Level5", "wait 3", GameTests.FifthEasyPieces.Take(6).ToArray()));
+            System.Threading.Thread.Sleep(61000);
+            output = game.Play(GameTests.FifthEasyPieces[6], "wait 6", "show Five-star praise(Clone)");
+        }
+        Assert.Contains("ad: AppLovin interstitial", output);
+        Assert.Contains("error: no active object at Five-star praise(Clone)", output);
     }
 }
