@@ -81,69 +81,54 @@ public static class Program
         throw new Exception("several objects at " + path + ": " + string.Join(", ", found.Select(g => g.transform.Path)));
     }
 
-    static PointerEventData Pointer(GameObject g, Vector2 at) { return new PointerEventData { position = at, pressPosition = at, pointerPress = g }; }
+    static PointerEventData Pointer(Vector2 at) { return new PointerEventData { position = at }; }
 
     static void Click(GameObject g)
     {
-        var e = Pointer(g, g.transform.position);
+        var e = Pointer(g.transform.position);
         ExecuteEvents.Execute<IPointerDownHandler>(g, (h, d) => h.OnPointerDown(d), e);
         ExecuteEvents.Execute<IPointerUpHandler>(g, (h, d) => h.OnPointerUp(d), e);
         ExecuteEvents.Execute<IPointerClickHandler>(g, (h, d) => h.OnPointerClick(d), e);
         Frames(1);
     }
 
-    /// <summary>Moves the pointer from one point to another over several frames, as a drag.</summary>
-    static void DragPath(GameObject g, Vector2 from, Vector2 to, int steps, bool press)
+    /// <summary>Moves the pointer by dx over ten frames, as a drag on a scroll view.</summary>
+    static void Swipe(GameObject g, float dx)
     {
-        var e = Pointer(g, from);
-        if (press) { ExecuteEvents.Execute<IPointerDownHandler>(g, (h, d) => h.OnPointerDown(d), e); Frames(1); }
+        Vector2 from = g.transform.position;
+        PointerEventData e = DragFrames(g, Pointer(from), from + new Vector2(dx, 0));
+        ExecuteEvents.Execute<IEndDragHandler>(g, (h, d) => h.OnEndDrag(d), e);
+        Frames(1);
+    }
+
+    /// <summary>Begins a drag and moves the pointer to the target over ten frames.</summary>
+    static PointerEventData DragFrames(GameObject g, PointerEventData e, Vector2 to)
+    {
+        Vector2 from = e.position;
         ExecuteEvents.Execute<IBeginDragHandler>(g, (h, d) => h.OnBeginDrag(d), e);
-        for (int i = 1; i <= steps; i++)
+        for (int i = 1; i <= 10; i++)
         {
-            Vector2 next = from + (to - from) * ((float)i / steps);
+            Vector2 next = from + (to - from) * (i / 10f);
             e.delta = next - e.position;
             e.position = next;
             ExecuteEvents.Execute<IDragHandler>(g, (h, d) => h.OnDrag(d), e);
             Frames(1);
         }
-        if (press) ExecuteEvents.Execute<IPointerUpHandler>(g, (h, d) => h.OnPointerUp(d), e);
-        ExecuteEvents.Execute<IEndDragHandler>(g, (h, d) => h.OnEndDrag(d), e);
-        Frames(1);
-    }
-
-    static void Swipe(GameObject g, float dx)
-    {
-        Vector2 from = g.transform.position;
-        DragPath(g, from, from + new Vector2(dx, 0), 10, false);
+        return e;
     }
 
     /// <summary>Drags a piece so that its first cell (row by row) lands on board cell (row, col).</summary>
     static void Drag(GameObject piece, int row, int col)
     {
         Transform board = GameObject.Find("Map").transform;
-        var cells = board.Cast<Transform>().Where(t => t.gameObject.CompareTag("Sprite")).ToList();
-        Vector3 target = BoardCell(board, cells, row, col);
-        var pieceCells = piece.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.GetComponent<Image>() != null && t.childCount >= 0 && !t.gameObject.CompareTag("BlockOutline"))
-            .OrderByDescending(t => Math.Round(t.localPosition.y)).ThenBy(t => t.localPosition.x).ToList();
-        Vector3 first = pieceCells.Count > 0 ? pieceCells[0].position : piece.transform.position;
+        Vector3 target = BoardCell(board.Cast<Transform>().Where(t => t.gameObject.CompareTag("Sprite")).ToList(), row, col);
         Vector2 from = piece.transform.position;
-        var e = Pointer(piece, from);
+        var e = Pointer(from);
         ExecuteEvents.Execute<IPointerDownHandler>(piece, (h, d) => h.OnPointerDown(d), e);
+        // Pressed, the piece grows to full size: its first cell is measured after that.
         Frames(2);
-        // The piece grows to full size when pressed: measure its first cell again.
-        pieceCells = pieceCells.Where(t => t).ToList();
-        first = pieceCells.Count > 0 ? pieceCells[0].position : piece.transform.position;
-        Vector2 grab = (Vector2)piece.transform.position - (Vector2)first;
-        Vector2 to = (Vector2)target + grab;
-        ExecuteEvents.Execute<IBeginDragHandler>(piece, (h, d) => h.OnBeginDrag(d), e);
-        for (int i = 1; i <= 10; i++)
-        {
-            Vector2 next = from + (to - from) * (i / 10f);
-            e.delta = next - e.position;
-            e.position = next;
-            ExecuteEvents.Execute<IDragHandler>(piece, (h, d) => h.OnDrag(d), e);
-            Frames(1);
-        }
+        Transform first = piece.transform.Cast<Transform>().OrderByDescending(t => Math.Round(t.position.y)).ThenBy(t => t.position.x).First();
+        DragFrames(piece, e, (Vector2)target + (from - (Vector2)first.position));
         // As in Unity, the release comes before the end of the drag.
         ExecuteEvents.Execute<IPointerUpHandler>(piece, (h, d) => h.OnPointerUp(d), e);
         ExecuteEvents.Execute<IEndDragHandler>(piece, (h, d) => h.OnEndDrag(d), e);
@@ -151,7 +136,7 @@ public static class Program
     }
 
     /// <summary>The world position of board cell (row, col); off the board it goes on by the cell pitch.</summary>
-    static Vector3 BoardCell(Transform board, List<Transform> cells, int row, int col)
+    static Vector3 BoardCell(List<Transform> cells, int row, int col)
     {
         float[] xs = cells.Select(c => (float)Math.Round(c.position.x, 1)).Distinct().OrderBy(x => x).ToArray();
         float[] ys = cells.Select(c => (float)Math.Round(c.position.y, 1)).Distinct().OrderByDescending(y => y).ToArray();

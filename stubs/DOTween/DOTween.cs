@@ -52,10 +52,8 @@ namespace DG.Tweening
                 if (duration <= 0) return;
             }
         }
-        public void Kill() { killed = true; }
     }
     public class Tweener : Tween { }
-    public class Sequence : Tween { }
     public delegate void TweenCallback();
 
     public static class TweenSettingsExtensions
@@ -64,7 +62,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType type) where T : Tween { t.loops = loops; t.loopType = type; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete += action; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.elapsed = -delay; return t; }
     }
 
     public static class DOTween
@@ -81,7 +78,6 @@ namespace DG.Tweening
                 if (t.killed) tweens.Remove(t);
             }
         }
-        public static int Kill(object target) { int n = 0; foreach (Tween t in tweens.Where(x => x.target == (object)target)) { t.killed = true; n++; } return n; }
 
         internal static Tweener To(UnityEngine.Object target, Func<Vector3> from, Action<Vector3> set, Vector3 to, float duration)
         {

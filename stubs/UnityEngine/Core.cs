@@ -29,12 +29,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Clone(original); }
         public static Object Instantiate(Object original) { return Runtime.Clone(original); }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            Object copy = Runtime.Clone(original);
-            Runtime.TransformOf(copy).SetParent(parent, false);
-            return copy;
-        }
         public static void Destroy(Object obj) { if (obj) { Runtime.pendingDestroy.Add(obj); obj.dying = true; } }
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -51,7 +45,6 @@ namespace UnityEngine
         internal int order;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         GameObject(string name, bool rect)
         {
@@ -113,7 +106,6 @@ namespace UnityEngine
         {
             return Runtime.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 
     public class Component : Object
@@ -124,7 +116,6 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string method, object arg = null) { owner.SendMessage(method, arg); }
         public bool CompareTag(string t) { return owner.tag == t; }
@@ -161,13 +152,7 @@ namespace UnityEngine
             Runtime.Advance(r);
             return new Coroutine { routine = r };
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.routine.done = true; }
-        public void StopAllCoroutines() { foreach (var r in routines) r.done = true; }
         public void Invoke(string method, float delay) { Runtime.invokes.Add(new Runtime.Delayed { owner = this, method = method, at = Time.time + delay }); }
-        public void CancelInvoke() { Runtime.invokes.RemoveAll(d => d.owner == this); }
-        public void CancelInvoke(string method) { Runtime.invokes.RemoveAll(d => d.owner == this && d.method == method); }
-        public bool IsInvoking(string method) { return Runtime.invokes.Any(d => d.owner == this && d.method == method); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine { internal Runtime.Routine routine; }
@@ -185,7 +170,6 @@ namespace UnityEngine
         internal static bool building, buildingAsset;
         internal static string pendingScene, activeScene = "";
         public static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
-        public static event Action FrameEnded;
         public static bool QuitRequested;
 
         internal class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until; public bool done; }
@@ -193,7 +177,6 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.isAsset).OrderBy(g => g.order).ToList(); }
         public static IEnumerable<GameObject> LiveObjects { get { return Live(); } }
-        public static string ActiveScene { get { return activeScene; } }
 
         /// <summary>Builds objects without running their lifecycle until the build ends.</summary>
         public static void Build(Action build, bool asAsset = false)
@@ -341,7 +324,6 @@ namespace UnityEngine
             foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
             pendingDestroy.Clear();
             Input.EndFrame();
-            FrameEnded?.Invoke();
         }
 
         static bool Dying(MonoBehaviour mb)

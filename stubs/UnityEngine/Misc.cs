@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float timeScale = 1;
         internal static void Advance(float dt) { deltaTime = dt; time += dt; }
     }
 
@@ -32,7 +31,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
-        public static void LogError(object message) { Console.WriteLine("error: " + message); }
         public static void LogException(Exception e) { Console.WriteLine("exception: " + e); }
     }
 
@@ -87,7 +85,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -194,7 +191,6 @@ namespace UnityEngine
             clips.Add(c);
             return c;
         }
-        public bool isPlaying { get { return playing != null; } }
         public bool Play(string name)
         {
             Clip c = clips.FirstOrDefault(x => x.name == name);
@@ -203,7 +199,6 @@ namespace UnityEngine
             Start(c);
             return true;
         }
-        public void Play() { if (clips.Count > 0) Play(clips[0].name); }
         public void PlayQueued(string name)
         {
             Clip c = clips.FirstOrDefault(x => x.name == name);

@@ -11,16 +11,11 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
-        public Quaternion rotation = Quaternion.identity;
-        public Vector3 eulerAngles;
-        public Vector3 localEulerAngles;
 
         public Transform parent { get { return parent_; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public Transform root { get { return parent_ == null ? this : parent_.root; } }
 
         public Vector3 lossyScale
         {
@@ -58,9 +53,6 @@ namespace UnityEngine
             else if (!was && now && !Runtime.building) Runtime.Activate(gameObject);
         }
         public void SetAsLastSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Insert(Mathf.Clamp(i, 0, parent_.children.Count), this); } }
-        public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
 
         /// <summary>A child by name or by a path "a/b", inactive ones included.</summary>
         public Transform Find(string path)
@@ -85,13 +77,11 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 
     public static class RectTransformUtility

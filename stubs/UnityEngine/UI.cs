@@ -24,7 +24,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> persistent = new List<UnityAction>();
         public void AddListener(UnityAction a) { listeners.Add(a); }
         public void RemoveListener(UnityAction a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void AddPersistentListener(UnityAction a) { persistent.Add(a); }
         public void Invoke() { foreach (UnityAction a in persistent.Concat(listeners).ToList()) a(); }
         internal override UnityEventBase Copy()
@@ -46,7 +45,6 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 
     public struct UIVertex
@@ -65,10 +63,8 @@ namespace UnityEngine.UI
         readonly List<int> indices = new List<int>();
         public int currentVertCount { get { return verts.Count; } }
         public int currentIndexCount { get { return indices.Count; } }
-        public void Clear() { verts.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) { verts.Add(v); }
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
-        public void PopulateUIVertex(ref UIVertex v, int i) { v = verts[i]; }
         public void SetUIVertex(UIVertex v, int i) { verts[i] = v; }
         /// <summary>One vertex for each index: six for each quad.</summary>
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(indices.Select(i => verts[i])); }
@@ -86,7 +82,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public Material material;
         /// <summary>Builds the mesh and runs the mesh effects of this GameObject on it.</summary>
         public VertexHelper BuildMesh()
         {
@@ -117,7 +112,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite, overrideSprite;
         public float fillAmount = 1;
-        public bool preserveAspect;
         public void SetNativeSize() { }
         public Sprite shownSprite { get { return overrideSprite != null ? overrideSprite : sprite; } }
     }
@@ -149,7 +143,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content, viewport;
         public Vector2 velocity;
-        public bool horizontal = true, vertical;
         float normalized;
         /// <summary>0 shows the content's left end and 1 its right end in the viewport.</summary>
         public float horizontalNormalizedPosition
@@ -180,9 +173,8 @@ namespace UnityEngine.EventSystems
     public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position, delta;
         public Camera pressEventCamera, enterEventCamera;
-        public GameObject pointerPress, pointerDrag;
     }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
