@@ -548,24 +548,14 @@ public static partial class Scenes
 
     static GameObject GameOverPanel(Transform canvas)
     {
-        GameObject panel = UI("GameOverPanel", canvas, 0, 0, false);
+        Transform b = FinishPanel(canvas, "GameOverPanel");
+        GameObject panel = b.parent.gameObject;
         GameOver over = panel.AddComponent<GameOver>();
-        Image bg = Img("BG", panel.transform);
-        bg.transform.localScale = Vector3.zero;
-        bg.color = new Color(1, 1, 1, 0);
-        Transform b = bg.transform;
         over.ThreeBannersAnima = Clip(b, "ThreeBanners", "GameOverStar");
         over.threeStar = UI("threeStar", b, 0, 150);
         StarAniam stars = over.threeStar.AddComponent<StarAniam>();
         stars.child = new[] { Clip(over.threeStar.transform, "Sha1", "Sha"), Clip(over.threeStar.transform, "Sha2", "Sha"), Clip(over.threeStar.transform, "Sha3", "Sha") };
-        over.firstStarAnima = Img("firstStarAnima", b, null, -200, 300, false);
-        over.secondStarAnima = Img("secondStarAnima", b, null, 0, 300, false);
-        over.thridStarAnima = Img("thridStarAnima", b, null, 200, 300, false);
-        foreach (Image star in new[] { over.firstStarAnima, over.secondStarAnima, over.thridStarAnima })
-        {
-            star.transform.localScale = new Vector3(3, 3, 3);
-            star.color = new Color(1, 1, 1, 0);
-        }
+        (over.firstStarAnima, over.secondStarAnima, over.thridStarAnima) = Stars(b, "firstStarAnima", "secondStarAnima", "thridStarAnima");
         over.reachProgress = Txt("reachProgress", b, "", 0, 60);
         Anim(over.reachProgress.gameObject, "GameOverStar");
         over.bonusImage = Clip(b, "bonusImage", "GameOverStar");
@@ -585,6 +575,27 @@ public static partial class Scenes
         return panel;
     }
 
+    /// <summary>An inactive finish panel and its background "BG", hidden until the panel scales and fades it in.</summary>
+    static Transform FinishPanel(Transform canvas, string name)
+    {
+        Image bg = Img("BG", UI(name, canvas, 0, 0, false).transform);
+        bg.transform.localScale = Vector3.zero;
+        bg.color = new Color(1, 1, 1, 0);
+        return bg.transform;
+    }
+
+    /// <summary>Three hidden stars, large and clear until the panel's animation brings them in.</summary>
+    static (Image, Image, Image) Stars(Transform parent, params string[] names)
+    {
+        Image[] stars = names.Select((n, i) => Img(n, parent, null, -200 + i * 200, 300, false)).ToArray();
+        foreach (Image star in stars)
+        {
+            star.transform.localScale = new Vector3(3, 3, 3);
+            star.color = new Color(1, 1, 1, 0);
+        }
+        return (stars[0], stars[1], stars[2]);
+    }
+
     static Image RewardPopup(Transform parent)
     {
         Image popup = Img("AdRewardImage", parent, null, 0, 0, false);
@@ -594,22 +605,12 @@ public static partial class Scenes
 
     static GameObject DailyGameOverPanel(Transform canvas)
     {
-        GameObject panel = UI("DailyTaskGameOver", canvas, 0, 0, false);
+        Transform b = FinishPanel(canvas, "DailyTaskGameOver");
+        GameObject panel = b.parent.gameObject;
         GameOverDailyTask over = panel.AddComponent<GameOverDailyTask>();
-        Image bg = Img("BG", panel.transform);
-        bg.transform.localScale = Vector3.zero;
-        bg.color = new Color(1, 1, 1, 0);
-        Transform b = bg.transform;
         over.DailyTaskBg = b.gameObject;
         over.threeStar = Clip(b, "threeStar", "GameOverStar");
-        over.firstStar = Img("firstStar", b, null, -200, 300, false);
-        over.secondStar = Img("secondStar", b, null, 0, 300, false);
-        over.thridStar = Img("thridStar", b, null, 200, 300, false);
-        foreach (Image star in new[] { over.firstStar, over.secondStar, over.thridStar })
-        {
-            star.transform.localScale = new Vector3(3, 3, 3);
-            star.color = new Color(1, 1, 1, 0);
-        }
+        (over.firstStar, over.secondStar, over.thridStar) = Stars(b, "firstStar", "secondStar", "thridStar");
         over.coinAdd = Clip(b, "coinAdd", "GameOverStar");
         over.Count = Txt("Count", over.coinAdd.transform);
         over.tipsAnima = Clip(b, "tipsAnima", "GameOverAD");

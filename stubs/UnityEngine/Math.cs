@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and maths: Vector2, Vector3, Quaternion, Color, Rect, Mathf,
+// Stand-in for Unity's value types and maths: Vector2, Vector3, Color, Rect, Mathf,
 // Random and AnimationCurve.
 using System;
 using System.Linq;
