@@ -359,7 +359,6 @@ namespace UnityEngine
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component src) CopyFields(src, (Component)pair.Value, map);
             }, root.gameObject.isAsset && buildingAsset);
-            if (!building && copy.gameObject.activeInHierarchy) Activate(copy.gameObject);
             return map[original];
         }
         static Transform CopyHierarchy(Transform src, Transform parent, Dictionary<Object, Object> map)
