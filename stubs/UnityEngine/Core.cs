@@ -307,7 +307,7 @@ namespace UnityEngine
                 if (!mb.started && mb.awoken && mb.enabled && !mb.destroyed && mb.owner.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
             foreach (MonoBehaviour mb in behaviours)
                 if (mb.started && mb.enabled && !mb.destroyed && mb.owner.activeInHierarchy) Call(mb, "Update", null);
-            foreach (MonoBehaviour mb in behaviours.Concat(Live().SelectMany(g => g.components).OfType<MonoBehaviour>()).Distinct().ToList())
+            foreach (MonoBehaviour mb in Live().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
             {
                 mb.routines.RemoveAll(r => r.done);
                 foreach (var r in mb.routines.ToList())

@@ -87,7 +87,7 @@ namespace UnityEngine.UI
         {
             var vh = new VertexHelper();
             PopulateMesh(vh);
-            foreach (IMeshModifier m in gameObject.GetComponentsInChildren<IMeshModifier>(true).Where(x => ((Component)x).gameObject == gameObject))
+            foreach (IMeshModifier m in gameObject.GetComponents().OfType<IMeshModifier>())
                 m.ModifyMesh(vh);
             return vh;
         }
