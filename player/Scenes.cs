@@ -437,7 +437,7 @@ public static partial class Scenes
             GameObject g = UI("SelfAd", null);
             Transform bg = Img("DialogBg", g.transform).transform;
             bg.localScale = Vector3.zero;
-            Wire(Btn("closeBtn", bg, 250, 250), () => UnityEngine.Object.Destroy(g));
+            Btn("closeBtn", bg, 250, 250).onClick.AddPersistentListener(g, UnityEngine.Object.Destroy);
             return g;
         }));
         Resources.Register("ToManyRequest", Asset(() =>
@@ -561,6 +561,8 @@ public static partial class Scenes
         over.bonusImage = Clip(b, "bonusImage", "GameOverStar");
         over.ShowText = Txt("ShowText", over.bonusImage.transform);
         over.coinReward = Txt("coinReward", over.bonusImage.transform, "", 0, -40);
+        over.reachProgress.gameObject.SetActive(false);
+        over.bonusImage.gameObject.SetActive(false);
         over.tipsAnima = Clip(b, "tipsAnima", "GameOverAD");
         over.WatchAdAnima = Anim(Clip(b, "WatchAdAnima", "GameOverAD", true).gameObject, "AdAniam");
         over.CoverImage = Img("CoverImage", b, null, -200, -700);

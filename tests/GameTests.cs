@@ -24,7 +24,7 @@ public class GameTests
         using var run = new PlayerRun();
         string output = run.Play(Commands(OpenFirstLevel, "show NowLevel", "show Map", "show Middle", "click GetTipsBtn", "click RestartBtn", "click BackBtn", "click settingBtn",
             "drag DragBlockComponent1 3 1", "drag DragBlockComponent0 3 2", "show Map/Cell(Clone)32", "drag DragBlockComponent1 0 3", "drag DragBlockComponent1 3 0",
-            "drag DragBlockComponent1 3 1", "drag DragBlockComponent2 0 0", "drag DragBlockComponent3 0 2", "show Map/Cell(Clone)00", "wait 1.5", "show GameOverPanel", "wait 0.8", "show GameOverPanel", "prefs", "wait 1", "prefs"));
+            "drag DragBlockComponent1 3 1", "drag DragBlockComponent2 0 0", "drag DragBlockComponent3 0 2", "show Map/Cell(Clone)00", "wait 1.5", "show GameOverPanel", "wait 0.8", "show GameOverPanel", "prefs", "wait 1.5", "show GameOverPanel", "prefs"));
         Assert.Contains("NowLevel text=\"E-1\"", output);
         string map = PlayerRun.After(output, "show Map");
         Assert.Equal(24, Regex.Matches(map, "Cell\\(Clone\\)\\d\\d").Count);
@@ -41,7 +41,10 @@ public class GameTests
         Assert.Contains("achievement: ACHIEVEMENT_ID_COMPLETE_NORMAL_GAME", output);
         Assert.Contains("animation: MapShake", output);
         Assert.Contains("error: no active object at GameOverPanel", PlayerRun.After(output, "show GameOverPanel"));
-        string panel = output.Substring(output.IndexOf("> wait 0.8"));
+        string panel = PlayerRun.After(output.Substring(output.IndexOf("> wait 0.8")), "show GameOverPanel");
+        Assert.DoesNotContain("reachProgress", panel);
+        Assert.DoesNotContain("ShowText", panel);
+        panel = output.Substring(output.IndexOf("> wait 1.5", output.IndexOf("> wait 0.8")));
         Assert.Contains("reachProgress text=\"0.5%\"", panel);
         Assert.Contains("ShowText text=\"10\"", panel);
         Assert.Contains("FaceBook sprite=FaceBook\n      tips sprite=tips\n", panel);
@@ -67,10 +70,11 @@ public class GameTests
     [Fact]
     public void TipsShowTheNextPiecesThenHideAndWithNoneLeftTheShopOpens()
     {
-        using var run = AfterGuide(("EasyLevel", "1"), ("SelectMap", "1"), ("FirstTipGuid", "0"), ("Tips", "3"));
+        using var run = AfterGuide(("EasyLevel", "1"), ("SelectMap", "1"), ("FirstTipGuid", "0"), ("Tips", "5"));
         string output = run.Play("click PlayBtn", "wait 3", "click Level2", "wait 3", "show Middle", "drag DragBlockComponent1 1 0", "click GetTipsBtn", "wait 1", "show MapTips",
             "show Middle", "drag DragBlockComponent1 1 0", "click GetTipsBtn", "click GetTipsBtn", "show GetTipsBtn", "show tipsCount", "click RestartBtn", "show GetTipsBtn",
-            "click GetTipsBtn", "show Shop");
+            "click GetTipsBtn", "wait 0.2", "drag DragBlockComponent1 1 0", "drag DragBlockComponent2 1 3", "drag DragBlockComponent3 2 1", "click GetTipsBtn", "show bottom", "prefs",
+            "click RestartBtn", "click GetTipsBtn", "show GetTipsBtn", "click GetTipsBtn", "show Shop");
         Assert.Equal(4, Regex.Matches(PlayerRun.After(output, "show Middle"), "DragSprite disabled").Count);
         Assert.DoesNotContain("sound:", PlayerRun.After(output, "drag DragBlockComponent1 1 0"));
         string tips = PlayerRun.After(output, "show MapTips");
@@ -78,9 +82,14 @@ public class GameTests
         Assert.DoesNotContain("DragSprite disabled", output.Substring(output.IndexOf("> wait 1")));
         string afterSecond = output.Substring(output.IndexOf("> click GetTipsBtn", output.IndexOf("> show MapTips")));
         Assert.Contains("error: no active object at GetTipsBtn", PlayerRun.After(afterSecond, "show GetTipsBtn"));
-        Assert.Contains("Tips=0", run.Prefs);
         string restarted = output.Substring(output.IndexOf("> click RestartBtn"));
         Assert.Contains("GetTipsBtn sprite=GetTipsBtn", PlayerRun.After(restarted, "show GetTipsBtn"));
+        string noneLeft = output.Substring(output.IndexOf("> drag DragBlockComponent3 2 1"));
+        Assert.DoesNotContain("error:", PlayerRun.After(noneLeft, "click GetTipsBtn"));
+        Assert.DoesNotContain("GetTipsBtn", PlayerRun.After(noneLeft, "show bottom"));
+        Assert.Contains("Tips=1\n", PlayerRun.After(noneLeft, "prefs"));
+        Assert.Contains("Tips=0", run.Prefs);
+        restarted = output.Substring(output.LastIndexOf("> click RestartBtn"));
         Assert.Contains("Bg sprite=Bg", PlayerRun.After(restarted, "show Shop"));
         Assert.Contains("tipsCount text=\"GET\"", PlayerRun.After(restarted, "show GetTipsBtn"));
     }

@@ -34,14 +34,18 @@ public class ServicesTests
         using var run = new PlayerRun();
         string output = run.Play("click ShopBtn", "wait 0.5", "click watchAd", "wait 0.4", "show WatchAdTipInfo", "click Shop/Bg/closeBtn", "wait 0.5",
             "click ThemeBtn", "wait 0.5", "click themeItem6", "wait 0.5", "click failedByGoods/watchAd", "wait 0.5", "show TipsInfo", "prefs",
-            "call ADTest ADTest.HideGoogleBanner", "call ADTest ADTest.ShowGoogleBanner", "call ADTest ADTest.ShowInterstitialad", "wait 0.5", "show SelfAd(Clone)", "call ADTest ADTest.ShowVungleRewardAd");
+            "call ADTest ADTest.HideGoogleBanner", "call ADTest ADTest.ShowGoogleBanner", "call ADTest ADTest.ShowInterstitialad", "wait 0.5", "show SelfAd(Clone)", "click SelfAd(Clone)/DialogBg/closeBtn", "wait 0.1", "show SelfAd(Clone)",
+            "call ADTest ADTest.ShowInterstitialad", "wait 0.5", "show SelfAd(Clone)", "click SelfAd(Clone)/DialogBg/closeBtn", "wait 0.1", "show SelfAd(Clone)", "call ADTest ADTest.ShowVungleRewardAd");
         Assert.Equal("WatchAdTipInfo sprite=WatchAdTipInfo at=0,0\n", PlayerRun.After(output, "show WatchAdTipInfo"));
         Assert.Matches("ShowText text=\"(9\\d|10\\d|110)\"", PlayerRun.After(output, "show TipsInfo"));
         Assert.Contains("Tips=6", PlayerRun.After(output, "prefs"));
         Assert.Matches("Coin=(9\\d|10\\d|110)\n", PlayerRun.After(output, "prefs"));
         Assert.Contains("ad: banner hidden", PlayerRun.After(output, "call ADTest ADTest.HideGoogleBanner"));
         Assert.Contains("ad: banner requested", PlayerRun.After(output, "call ADTest ADTest.ShowGoogleBanner"));
-        Assert.Contains("DialogBg", PlayerRun.After(output, "show SelfAd(Clone)"));
+        string[] selfAds = output.Split("> show SelfAd(Clone)\n");
+        Assert.Contains("DialogBg", selfAds[1]);
+        Assert.Contains("closeBtn sprite=closeBtn", selfAds[3]);
+        foreach (string closed in new[] { selfAds[2], selfAds[4] }) Assert.StartsWith("error: no active object at SelfAd(Clone)", closed);
         Assert.Contains("ad: Vungle rewarded video", PlayerRun.After(output, "call ADTest ADTest.ShowVungleRewardAd"));
     }
 

@@ -409,7 +409,7 @@ namespace UnityEngine
                 foreach (object e in l) n.Add(CopyValue(e, map));
                 return n;
             }
-            if (v is Events.UnityEventBase ev) return ev.Copy();
+            if (v is Events.UnityEventBase ev) return ev.Copy(map);
             return v;
         }
     }

@@ -14,22 +14,24 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        internal abstract UnityEventBase Copy();
+        internal abstract UnityEventBase Copy(Dictionary<Object, Object> map);
     }
 
-    /// <summary>Listeners added in code are not copied by Instantiate; persistent ones (wired as the inspector would) are.</summary>
+    /// <summary>Listeners added in code are not copied by Instantiate; persistent ones (wired as the inspector would) are,
+    /// and a copy's call on an object of the cloned hierarchy targets that object's clone.</summary>
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        readonly List<UnityAction> persistent = new List<UnityAction>();
+        readonly List<(Object target, UnityAction<Object> call)> persistent = new List<(Object, UnityAction<Object>)>();
         public void AddListener(UnityAction a) { listeners.Add(a); }
         public void RemoveListener(UnityAction a) { listeners.Remove(a); }
-        public void AddPersistentListener(UnityAction a) { persistent.Add(a); }
-        public void Invoke() { foreach (UnityAction a in persistent.Concat(listeners).ToList()) a(); }
-        internal override UnityEventBase Copy()
+        public void AddPersistentListener(UnityAction a) { persistent.Add((null, t => a())); }
+        public void AddPersistentListener(Object target, UnityAction<Object> call) { persistent.Add((target, call)); }
+        public void Invoke() { foreach (UnityAction a in persistent.Select(p => (UnityAction)(() => p.call(p.target))).Concat(listeners).ToList()) a(); }
+        internal override UnityEventBase Copy(Dictionary<Object, Object> map)
         {
             var e = (UnityEvent)Activator.CreateInstance(GetType());
-            e.persistent.AddRange(persistent);
+            e.persistent.AddRange(persistent.Select(p => (p.target != null && map.TryGetValue(p.target, out Object m) ? m : p.target, p.call)));
             return e;
         }
     }
