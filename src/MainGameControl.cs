@@ -560,6 +560,7 @@ public class MainGameControl : MonoBehaviour
                     {
                         NowTipCount++;
                     }
+                    if (NowTipCount >= GearCount) { GetTipsBtn.gameObject.SetActive(false); return; }
                     AnalysimallBlock(BlockSplitManager.Instance.blockListInfo[blockIndex].info[NowTipCount], BlockSplitManager.Instance.blockListInfo[blockIndex].status[NowTipCount]);
                     NowTipCount++;
                     ProfileManager.userProfile.Tips--;
@@ -609,6 +610,7 @@ public class MainGameControl : MonoBehaviour
             {
                 NowTipCount++;
             }
+            if (NowTipCount >= GearCount) { GetTipsBtn.gameObject.SetActive(false); return; }
             AnalysimallBlock(BlockSplitManager.Instance.blockListInfo[blockIndex].info[NowTipCount], BlockSplitManager.Instance.blockListInfo[blockIndex].status[NowTipCount]);
             NowTipCount++;
             ProfileManager.userProfile.Tips--;
