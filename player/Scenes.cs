@@ -136,6 +136,8 @@ public static partial class Scenes
         MusicController mc = music.AddComponent<MusicController>();
         mc.audioSource = music.AddComponent<AudioSource>();
         mc.MusiClips = new[] { new AudioClip("BackgroundMusic") };
+        mc.audioSource.clip = mc.MusiClips[0];
+        mc.audioSource.loop = true;
         new GameObject("UISpriteManager").AddComponent<UISpriteManager>();
         new GameObject("HSJsonManager").AddComponent<HSJsonManager>();
         new GameObject("GAv3").AddComponent<GoogleAnalyticsV3>();

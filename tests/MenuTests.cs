@@ -84,8 +84,12 @@ public class MenuTests
         Assert.Contains("sound: ButtonClick", PlayerRun.After(on, "click bgmbtn"));
         Assert.Contains("bgmbtn sprite=music_on", PlayerRun.After(on, "show bgmbtn"));
         Assert.Contains("error: no active object at Settings", PlayerRun.After(output, "show Settings"));
+        Assert.Contains("sound: BackgroundMusic", output.Substring(0, output.IndexOf("> click SettingsBtn")));
 
-        output = run.Play("click PlayBtn", "wait 3", "click SettingBtn", "wait 0.5", "click closeBtn", "wait 0.5", "show Settings");
+        output = run.Play("click PlayBtn", "wait 3", "click SettingBtn", "wait 0.5", "click closeBtn", "wait 0.5", "show Settings", "click CloseBtn", "wait 3",
+            "click PlayBtn", "wait 3", "click CloseBtn", "wait 3");
         Assert.Contains("error: no active object at Settings", PlayerRun.After(output, "show Settings"));
+        Assert.Equal(3, Regex.Matches(output, "scene: Cover").Count);
+        Assert.Single(Regex.Matches(output, "sound: BackgroundMusic"));
     }
 }

@@ -54,15 +54,21 @@ public class ServicesTests
     {
         using var run = new PlayerRun();
         string output = run.Play("click StyleBtn", "call HSGooglePlayServices HSGooglePlayServices.SignIn", "click StyleBtn", "click ShopBtn", "wait 0.5", "click watchAd",
-            "call ADTest ADTest.ShowLoadBord", "call HSGooglePlayServices HSGooglePlayServices.SignIn", "call ADTest ADTest.ShowLoadBord");
+            "call ADTest ADTest.ShowLoadBord");
         Assert.Contains("play games: silent sign-in succeeded", output);
         Assert.Contains("play games: achievements screen", PlayerRun.After(output, "click StyleBtn"));
         string signedOut = output.Substring(output.IndexOf("> call HSGooglePlayServices"));
         Assert.Contains("toast: Sign_in failed, Please Check You Internet!", PlayerRun.After(signedOut, "click StyleBtn"));
         Assert.DoesNotContain("achievement:", PlayerRun.After(signedOut, "click watchAd"));
         Assert.DoesNotContain("leaderboards", PlayerRun.After(signedOut, "call ADTest ADTest.ShowLoadBord"));
-        Assert.Contains("play games: sign-in succeeded", output);
-        Assert.Contains("play games: leaderboards screen", output.Substring(output.LastIndexOf("> call ADTest")));
+
+        output = run.Play("call HSGooglePlayServices HSGooglePlayServices.SignIn", "call ADTest ADTest.ShowLoadBord");
+        string launch = output.Substring(0, output.IndexOf("> call"));
+        Assert.Contains("play games: silent sign-in failed", launch);
+        Assert.Contains("toast: Sign_in failed, Please Check You Internet!", launch);
+        Assert.Contains("play games: sign-in succeeded", PlayerRun.After(output, "call HSGooglePlayServices HSGooglePlayServices.SignIn"));
+        Assert.Contains("play games: leaderboards screen", PlayerRun.After(output, "call ADTest ADTest.ShowLoadBord"));
+        Assert.Contains("play games: silent sign-in succeeded", run.Play());
     }
 
     [Fact]

@@ -1,7 +1,9 @@
 // Plain stand-in for Google Play Games and Unity's Social API: the device has a signed-in player;
-// silent sign-in succeeds until SignOut, after which only interactive sign-in succeeds.
+// silent sign-in succeeds until SignOut, after which only interactive sign-in succeeds. The
+// sign-out lasts across launches (a file in the data folder) until an interactive sign-in.
 // Achievements and leaderboards print what they would show.
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -44,7 +46,7 @@ namespace GooglePlayGames
         public static bool DebugLogEnabled;
         public static PlayGamesPlatform Instance { get; private set; }
         readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-        bool signedOut;
+        static string SignedOutFile { get { return Path.Combine(Application.persistentDataPath, "playgames-signed-out"); } }
         public ILocalUser localUser { get { return user; } }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) { if (Instance == null) Instance = new PlayGamesPlatform(); }
@@ -52,12 +54,12 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback, bool silent)
         {
-            user.signedIn = !silent || !signedOut;
-            if (user.signedIn) signedOut = false;
+            user.signedIn = !silent || !File.Exists(SignedOutFile);
+            if (user.signedIn) File.Delete(SignedOutFile);
             Console.WriteLine("play games: " + (silent ? "silent " : "") + "sign-in " + (user.signedIn ? "succeeded" : "failed"));
             callback?.Invoke(user.signedIn);
         }
-        public void SignOut() { user.signedIn = false; signedOut = true; Console.WriteLine("play games: signed out"); }
+        public void SignOut() { user.signedIn = false; File.WriteAllText(SignedOutFile, ""); Console.WriteLine("play games: signed out"); }
         public void ReportProgress(string id, double progress, Action<bool> callback)
         {
             Console.WriteLine("achievement: " + id);

@@ -212,6 +212,7 @@ namespace UnityEngine
 
         internal static void Enable(Component c)
         {
+            if (c is AudioSource a && a.playOnAwake && a.clip != null && !Dying(a)) a.Play();
             if (!(c is MonoBehaviour mb) || mb.destroyed) return;
             if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); }
             if (mb.enabled && mb.owner.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable", null);
@@ -326,10 +327,10 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static bool Dying(MonoBehaviour mb)
+        static bool Dying(Component c)
         {
-            if (mb.dying) return true;
-            for (Transform t = mb.transform; t != null; t = t.parent) if (t.gameObject.dying) return true;
+            if (c.dying) return true;
+            for (Transform t = c.transform; t != null; t = t.parent) if (t.gameObject.dying) return true;
             return false;
         }
 

@@ -161,7 +161,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool mute, loop;
+        public bool mute, loop, playOnAwake = true;
         public AudioClip clip;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; if (!mute && clip != null) Console.WriteLine("sound: " + clip.name); }
