@@ -53,7 +53,7 @@ public static partial class Scenes
         foreach (string c in clips) a.AddClip(c, 1f);
         return a;
     }
-    static Transform Canvas(string sceneName)
+    static Transform Canvas()
     {
         GameObject canvas = UI("Canvas", null, Screen.width / 2f, Screen.height / 2f);
         ((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
@@ -146,7 +146,7 @@ public static partial class Scenes
 
     static void BuildCover()
     {
-        Transform canvas = Canvas("Cover");
+        Transform canvas = Canvas();
         Cover cover = canvas.gameObject.AddComponent<Cover>();
         Managers();
         cover.Logo = Img("Logo", canvas, null, 0, 800).gameObject;
@@ -276,7 +276,7 @@ public static partial class Scenes
 
     static void BuildLoading()
     {
-        Transform canvas = Canvas("Loading");
+        Transform canvas = Canvas();
         Loading loading = canvas.gameObject.AddComponent<Loading>();
         loading.LoaingImage = Img("LoaingImage", canvas);
         loading.LoaingImage.fillAmount = 0;
@@ -289,7 +289,7 @@ public static partial class Scenes
 
     static void BuildLevelSelect()
     {
-        Transform canvas = Canvas("LevelSelect");
+        Transform canvas = Canvas();
         LevelSelect ls = canvas.gameObject.AddComponent<LevelSelect>();
         LevelSelectAnimation anim = canvas.gameObject.AddComponent<LevelSelectAnimation>();
         FourTypeSelect four = canvas.gameObject.AddComponent<FourTypeSelect>();
@@ -454,7 +454,7 @@ public static partial class Scenes
 
     static void BuildMain()
     {
-        Transform canvas = Canvas("Main");
+        Transform canvas = Canvas();
         MainGameControl game = canvas.gameObject.AddComponent<MainGameControl>();
         MainSceneAnimation anim = canvas.gameObject.AddComponent<MainSceneAnimation>();
         GameObject camera = new GameObject("Main Camera");
@@ -632,7 +632,7 @@ public static partial class Scenes
 
     static void BuildDailyTask()
     {
-        Transform canvas = Canvas("DailyTask");
+        Transform canvas = Canvas();
         TaskSettings ts = canvas.gameObject.AddComponent<TaskSettings>();
         DailyTaskAnimation anim = canvas.gameObject.AddComponent<DailyTaskAnimation>();
         anim.TopBgPos = UI("TopBgPos", canvas, 0, 560);

@@ -4,10 +4,10 @@ using Xunit;
 
 public class DailyTaskTests
 {
-    /// <summary>The board cell of each piece's first cell in the solution of maps 1 to 4.</summary>
+    /// <summary>The board cell of each piece's first cell in the solution of maps 0 (the guide's drags) to 4.</summary>
     static readonly string[][] Solutions =
     {
-        null,
+        new[] { "3 2", "3 1", "0 0", "0 2" },
         new[] { "0 1", "1 0", "1 3", "2 1" },
         new[] { "0 1", "1 0", "2 1", "3 0", "4 1" },
         new[] { "0 1", "1 0", "1 3", "2 2", "3 0", "3 3" },

@@ -3,6 +3,5 @@ namespace ArabicSupport
 {
     public static class ArabicFixer
     {
-        public static string Fix(string text) { return text; }
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, OutQuad, OutBack, InBack, InCubic }
+    public enum Ease { Linear, OutQuad, OutBack, InBack, InCubic }
     public enum LoopType { Restart, Yoyo }
 
     public class Tween
@@ -60,7 +60,6 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType type) where T : Tween { t.loops = loops; t.loopType = type; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete += action; return t; }
     }
 

@@ -75,7 +75,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Abs(float v) { return Math.Abs(v); }
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }

@@ -34,8 +34,8 @@ namespace UnityEngine
         public static void LogException(Exception e) { Console.WriteLine("exception: " + e); }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
-    public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional, Arabic, French, German, Spanish, Japanese, Korean, Russian, Unknown }
+    public enum RuntimePlatform { Android }
+    public enum SystemLanguage { English }
 
     public static class Application
     {
@@ -150,7 +150,7 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; name = shader.name; }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    [Flags] public enum HideFlags { HideAndDontSave = 61 }
 
     public class Camera : Behaviour
     {

@@ -53,7 +53,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Color color;
-        public Vector2 uv0;
     }
 }
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class AdFinishedEventArgs : EventArgs { public bool IsCompletedView = true; }
+public class AdFinishedEventArgs : EventArgs { }
 
 public static class Vungle
 {
