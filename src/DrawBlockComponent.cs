@@ -285,10 +285,14 @@ public class DrawBlockComponent : MonoBehaviour
     }
     public void limitDrag()
     {
-       // Disables the DragSprite component on every direct child of this object.
+       // Disables the DragSprite component on every direct child that has one; shadow pieces have none.
        foreach(Transform childTranform in transform)
        {
-           childTranform.GetComponent<DragSprite>().enabled = false;
+           DragSprite dragSprite = childTranform.GetComponent<DragSprite>();
+           if (dragSprite != null)
+           {
+               dragSprite.enabled = false;
+           }
        }
     }
 }

@@ -37,6 +37,8 @@ public class FourTypeSelect : MonoBehaviour {
         // Highlights the tier stored in the profile by matching it against each panel's
         // LevelSelectType.
         LevelType type = ProfileManager.userProfile.SelectLevelType;
+        // Lock states first, so that they do not overwrite the Selected mark set below.
+        UpdateFourBtnUI();
 
         for (int i = 0; i < FourTypePanel.Length; i++)
         {
@@ -47,10 +49,6 @@ public class FourTypeSelect : MonoBehaviour {
             {
                 fourSelectButton[i].GetComponent<SelectedIcon>().UpdateUI(true);
                 fourSelectButton[i].GetComponent<SelectedIcon>().UpdateLevelUI(ThreeSelectType.Selected);
-            }
-            else
-            {
-                UpdateFourBtnUI();
             }
         }
     }

@@ -85,7 +85,7 @@ public class LevelSelectAnimation : MonoBehaviour
         // Runs after the unlock block, so when both apply this text replaces the unlock text.
         if (GameOver.insance != null &&GameOver.insance.isEndOfTips())
         {
-            congrationTips.transform.GetComponent<CongratulationTips>().text = "You have completed all the levels of this difficulty，/n click the difficulty button to try more levels.";
+            congrationTips.transform.GetComponent<CongratulationTips>().text = "You have completed all the levels of this difficulty，\n click the difficulty button to try more levels.";
             congrationTips.SetActive(true);
             congrationTips.transform.Find("Image").DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
         }

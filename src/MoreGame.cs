@@ -20,6 +20,8 @@ public class MoreGame : MonoBehaviour
 
     public GoogleAnalyticsV3 googleAnaltyics;
 
+    private Sprite adSprite;
+
     void Start()
     { 
         googleAnaltyics = GameObject.Find("GAv3").GetComponent<GoogleAnalyticsV3>();
@@ -44,7 +46,7 @@ public class MoreGame : MonoBehaviour
         {
             if (HSJsonManager.instance.NotInstalledIDs.Count > 0)
             {
-                if (HSJsonManager.instance.AdNowIndex <= HSJsonManager.instance.NotInstalledIDs.Count)
+                if (HSJsonManager.instance.AdNowIndex < HSJsonManager.instance.NotInstalledIDs.Count)
                 {
                     int randomADId = HSJsonManager.instance.NotInstalledIDs[HSJsonManager.instance.AdNowIndex];
                     //显示内置广告图
@@ -63,7 +65,7 @@ public class MoreGame : MonoBehaviour
     {
         HSJsonManager.instance.AdNowIndex++;
         //当本地广告图显示完了之后显示下一个广告
-        if (HSJsonManager.instance.AdNowIndex == HSJsonManager.instance.NotInstalledIDs.Count)
+        if (HSJsonManager.instance.AdNowIndex >= HSJsonManager.instance.NotInstalledIDs.Count)
         {
             HSJsonManager.instance.AdNowIndex = 0;
         }
@@ -77,10 +79,16 @@ public class MoreGame : MonoBehaviour
         fileStream.Read(bt, 0, (int)fileStream.Length);
         fileStream.Close();
         fileStream.Dispose();
+        // The picture made for the last opening is released before a new one is made.
+        if (adSprite != null)
+        {
+            Destroy(adSprite.texture);
+            Destroy(adSprite);
+        }
         Texture2D texture = new Texture2D(640, 360);
         texture.LoadImage(bt);
-        Sprite sp = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2());
-        LargeImage.GetComponent<Image>().overrideSprite = sp;
+        adSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2());
+        LargeImage.GetComponent<Image>().overrideSprite = adSprite;
     }
 
 
@@ -93,6 +101,10 @@ public class MoreGame : MonoBehaviour
     }
     public void GoToGooglePlay()
     {
+        if (HSJsonManager.instance.AdNowIndex >= HSJsonManager.instance.NotInstalledIDs.Count)
+        {
+            return;
+        }
         int randomADId = HSJsonManager.instance.NotInstalledIDs[HSJsonManager.instance.AdNowIndex];//获取当前广告的ID
         string adURL = HSJsonManager.instance.targetUrlList[randomADId];//获取当前广告的url
         googleAnaltyics.LogEvent(new EventHitBuilder()

@@ -26,8 +26,8 @@ public class MultipleBlocksLayout : MonoBehaviour
             else
             {
                 int halfBlockCount = BlocksNums / 2;
-                // Even count: 4 pieces give start 240/3-240 = -160, so x is -160, -64, 32, 128.
-                float point = 240 / (halfBlockCount + 1) - 240;
+                // Even count: 4 pieces give start 96-240 = -144, so x is -144, -48, 48, 144.
+                float point = offset - 240;
                 SortBlocks(DragBlockComponents, offset, point, Y);
             }
         }
@@ -45,8 +45,8 @@ public class MultipleBlocksLayout : MonoBehaviour
                 int halfBlockCountUp = (halfDownBlockCount + 1) / 2;
                 int halfBlockCountDown = halfUpBlockCount / 2;
 
-                float pointUp = -240 + 240 / halfBlockCountUp;
-                float pointDown = 240 / (halfBlockCountDown + 1) - 240;
+                float pointUp = 480 / (halfDownBlockCount + 1) - 240;
+                float pointDown = 480 / (halfUpBlockCount + 1) - 240;
 
                 float offsetUp = 480 / (halfDownBlockCount + 1);
                 float offsetDown = 480 / (halfUpBlockCount + 1);
@@ -74,8 +74,8 @@ public class MultipleBlocksLayout : MonoBehaviour
                 int halfBlockCountUp = halfDownBlockCount / 2;
                 int halfBlockCountDown = halfUpBlockCount / 2;
 
-                float pointUp = 240 / (halfBlockCountUp + 1) - 240;
-                float pointDown = 240 / (halfBlockCountDown + 1) - 240;
+                float pointUp = 480 / (halfDownBlockCount + 1) - 240;
+                float pointDown = 480 / (halfUpBlockCount + 1) - 240;
 
                 float offsetUp = 480 / (halfDownBlockCount + 1);
                 float offsetDown = 480 / (halfUpBlockCount + 1);

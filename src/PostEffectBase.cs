@@ -24,6 +24,12 @@ public class PostEffectBase : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		if (_material) {
+			DestroyImmediate (_material);
+		}
+	}
+
 	protected Material GenerateMaterial (Shader shader) {
 		if (shader == null) {
 			return null;

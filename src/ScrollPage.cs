@@ -34,8 +34,8 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
             //获取当前横坐标的所对应的页码。
             double page = moveX * pages.Count;
             // With 5 pages and moveX 0.5, page is 2.5 and the index is ceil(2.5) - 1 = 2. At moveX
-            // 0 the index becomes -1.
-            double nextPage = (Math.Ceiling(page) - 1);
+            // 0 the index is 0, the first page.
+            double nextPage = Math.Max(Math.Ceiling(page) - 1, 0);
             myIndex = Convert.ToInt32(nextPage);
         }
     }

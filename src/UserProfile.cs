@@ -477,6 +477,7 @@ public class UserProfile : Profile
 		this.UnlockEmotion1 = PlayerPrefs.GetInt(UserProfile.UnlockEmotion1_Tag);
 		this.UnlockEmotion2 = PlayerPrefs.GetInt(UserProfile.UnlockEmotion2_Tag);
 		this.SelectCellStyle = (SpriteStyle)Enum.Parse(typeof(SpriteStyle), PlayerPrefs.GetString(UserProfile.SelectSpriteStyle_tag));
+		this.RandomCoin = PlayerPrefs.GetInt(UserProfile.RandomCoin_Tag);
 		this.UnlockEasyLevel = PlayerPrefs.GetInt(UserProfile.UnlockEasyLevel_Tag);
 		this.UnlockNormalLevel = PlayerPrefs.GetInt(UserProfile.UnlockNormalLevel_Tag);
 		this.UnlockHardLevel = PlayerPrefs.GetInt(UserProfile.UnlockHardLevel_Tag);

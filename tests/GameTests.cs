@@ -22,7 +22,7 @@ public class GameTests
     public void TheGuideLevelIsPlayedToTheFinishPanelAndPays()
     {
         using var run = new PlayerRun();
-        string output = run.Play(Commands(OpenFirstLevel, "show NowLevel", "show Map", "show Middle", "click GetTipsBtn", "click RestartBtn", "click BackBtn", "click settingBtn",
+        string output = run.Play(Commands(OpenFirstLevel, "show NowLevel", "show Map", "show Middle", "show DragBlockComponent3", "click GetTipsBtn", "click RestartBtn", "click BackBtn", "click settingBtn",
             "drag DragBlockComponent1 3 1", "drag DragBlockComponent0 3 2", "show Map/Cell(Clone)32", "drag DragBlockComponent1 0 3", "drag DragBlockComponent1 3 0",
             "drag DragBlockComponent1 3 1", "drag DragBlockComponent2 0 0", "drag DragBlockComponent3 0 2", "show Map/Cell(Clone)00", "wait 1.5", "show GameOverPanel", "wait 0.8", "show GameOverPanel", "prefs", "wait 1.5", "show GameOverPanel", "prefs"));
         Assert.Contains("NowLevel text=\"E-1\"", output);
@@ -32,6 +32,7 @@ public class GameTests
         string tray = PlayerRun.After(output, "show Middle");
         Assert.Equal(4, Regex.Matches(tray, "DragBlockComponent\\d scale=0.5").Count + Regex.Matches(tray, "DragBlockComponent\\d sprite=piece_bg scale=0.5").Count);
         Assert.Equal(3, Regex.Matches(tray, "DragSprite disabled").Count);
+        Assert.Contains("disabled at=144,0\n", PlayerRun.After(output, "show DragBlockComponent3"));
         foreach (string refused in new[] { "click GetTipsBtn", "click RestartBtn", "click BackBtn", "click settingBtn" })
             Assert.Equal("sound: ButtonClick\n", PlayerRun.After(output, refused));
         Assert.DoesNotContain("sound:", PlayerRun.After(output, "drag DragBlockComponent1 3 1"));
@@ -98,9 +99,10 @@ public class GameTests
     public void RestartPutsEveryPieceBackAndEmptiesTheBoard()
     {
         using var run = AfterGuide(("EasyLevel", "4"));
-        string output = run.Play("click PlayBtn", "wait 3", "click Level5", "wait 3", "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "click RestartBtn", "wait 0.5", "show Middle", "show Map", "click BackBtn", "wait 4");
+        string output = run.Play("click PlayBtn", "wait 3", "click Level5", "wait 3", "drag DragBlockComponent0 0 1", "drag DragBlockComponent1 1 0", "click RestartBtn", "wait 0.5", "show Middle", "show Map", "show DragBlockComponent6", "click BackBtn", "wait 4");
         Assert.Equal(7, Regex.Matches(PlayerRun.After(output, "show Middle"), "DragBlockComponent\\d sprite=piece_bg scale=0.5\n").Count);
         Assert.DoesNotContain("locked", PlayerRun.After(output, "show Map"));
+        Assert.Contains("DragBlockComponent6 sprite=piece_bg scale=0.5 at=144,-38\n", PlayerRun.After(output, "show DragBlockComponent6"));
         Assert.Contains("scene: Loading\nscene: LevelSelect", PlayerRun.After(output, "click BackBtn") + PlayerRun.After(output, "wait 4"));
     }
 

@@ -92,7 +92,8 @@ public class HelperTests
             page.rightBtn = GameObject.CreateUI("right").AddComponent<Button>();
             page.OnPageChanged = (count, index) => changes.Add((count, index));
         });
-        page.BtnRightGo();
+        page.OnBeginDrag(new PointerEventData());
+        page.OnEndDrag(new PointerEventData { delta = new Vector2(-30, 0) });
         page.BtnRightGo();
         page.BtnLeftGo();
         for (int i = 0; i < 200; i++) Runtime.Step();

@@ -67,6 +67,10 @@ public class MenuTests
         Assert.Contains("NormalBtn sprite=tier_unlocked\n", PlayerRun.After(output, "show FourTypeSelect"));
         Assert.Contains("dotBig", PlayerRun.After(output, "show Normal/Dots/dot1"));
         Assert.Contains("scene: Main", output.Substring(output.IndexOf("> click Level1")));
+
+        run.Edit(("LevelType", "Normal"));
+        output = run.Play("click PlayBtn", "wait 3", "show FourTypeSelect");
+        Assert.Contains("NormalBtn sprite=tier_selected\n", PlayerRun.After(output, "show FourTypeSelect"));
     }
 
     [Fact]

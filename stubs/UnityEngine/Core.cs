@@ -30,6 +30,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Clone(original); }
         public static Object Instantiate(Object original) { return Runtime.Clone(original); }
         public static void Destroy(Object obj) { if (obj) { Runtime.pendingDestroy.Add(obj); obj.dying = true; } }
+        public static void DestroyImmediate(Object obj) { if (obj) Runtime.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             Transform t = Runtime.TransformOf(obj);
@@ -239,7 +240,7 @@ namespace UnityEngine
                 }
         }
 
-        static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
             if (o is GameObject g)
