@@ -25,7 +25,6 @@ public class MultipleBlocksLayout : MonoBehaviour
             }
             else
             {
-                int halfBlockCount = BlocksNums / 2;
                 // Even count: 4 pieces give start 96-240 = -144, so x is -144, -48, 48, 144.
                 float point = offset - 240;
                 SortBlocks(DragBlockComponents, offset, point, Y);
@@ -42,14 +41,12 @@ public class MultipleBlocksLayout : MonoBehaviour
                 int halfDownBlockCount = (BlocksNums - 1) / 2;
                 int halfUpBlockCount = (BlocksNums - halfDownBlockCount);
 
-                int halfBlockCountUp = (halfDownBlockCount + 1) / 2;
-                int halfBlockCountDown = halfUpBlockCount / 2;
-
-                float pointUp = 480 / (halfDownBlockCount + 1) - 240;
-                float pointDown = 480 / (halfUpBlockCount + 1) - 240;
-
                 float offsetUp = 480 / (halfDownBlockCount + 1);
                 float offsetDown = 480 / (halfUpBlockCount + 1);
+
+                // Each row starts one offset in from -240, so it is centred like a single row.
+                float pointUp = offsetUp - 240;
+                float pointDown = offsetDown - 240;
 
                 GameObject[] DragBlockComponentDown = new GameObject[halfDownBlockCount];
                 GameObject[] DragBlockComponentUp = new GameObject[halfUpBlockCount];
@@ -71,14 +68,11 @@ public class MultipleBlocksLayout : MonoBehaviour
                 int halfDownBlockCount = BlocksNums / 2;
                 int halfUpBlockCount = BlocksNums - halfDownBlockCount;
 
-                int halfBlockCountUp = halfDownBlockCount / 2;
-                int halfBlockCountDown = halfUpBlockCount / 2;
-
-                float pointUp = 480 / (halfDownBlockCount + 1) - 240;
-                float pointDown = 480 / (halfUpBlockCount + 1) - 240;
-
                 float offsetUp = 480 / (halfDownBlockCount + 1);
                 float offsetDown = 480 / (halfUpBlockCount + 1);
+
+                float pointUp = offsetUp - 240;
+                float pointDown = offsetDown - 240;
 
                 GameObject[] DragBlockComponentDown = new GameObject[halfDownBlockCount];
                 GameObject[] DragBlockComponentUp = new GameObject[halfUpBlockCount];
