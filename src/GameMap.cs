@@ -79,7 +79,7 @@ public class GameMap : MonoBehaviour
                 // Row i runs top to bottom and column j runs left to right. Each step is 40 + 2 =
                 // 42 units, so cell (1, 2) starts at (-140 + 84, 140 - 42) = (-56, 98) before
                 // centering.
-                temp = (GameObject)GameObject.Instantiate(BigMap);
+                temp = GameObject.Instantiate(BigMap);
                 Map[i, j] = temp.GetComponent<SpriteClass>();
                 Map[i, j].Sprite = temp;
 
@@ -167,7 +167,7 @@ public class GameMap : MonoBehaviour
         {
             if (Map[i, j + 1].isHide == true)
             {
-                GameObject hLine = (GameObject)GameObject.Instantiate(VerticalLine);
+                GameObject hLine = GameObject.Instantiate(VerticalLine);
                 hLine.transform.SetParent(this.transform);
 
                 // The line's length and a ±2 shift depend on whether the cells above and below the
@@ -216,7 +216,7 @@ public class GameMap : MonoBehaviour
         }
         else if (j == MapHeight - 1)
         {
-            GameObject hLine = (GameObject)GameObject.Instantiate(VerticalLine);
+            GameObject hLine = GameObject.Instantiate(VerticalLine);
             hLine.transform.SetParent(this.transform);
             hLine.GetComponent<RectTransform>().sizeDelta = new Vector2(47, 2);
             hLine.transform.localPosition = new Vector3(spriteWidth / 2 + 1 + gap, 0, 0) + Map[i, j].transform.localPosition;
@@ -233,7 +233,7 @@ public class GameMap : MonoBehaviour
         {
             if (Map[i, j - 1].isHide == true)
             {
-                GameObject hLine = (GameObject)GameObject.Instantiate(VerticalLine);
+                GameObject hLine = GameObject.Instantiate(VerticalLine);
                 hLine.transform.SetParent(this.transform);
 
                 if (i - 1 >= 0 && Map[i - 1, j - 1].isHide == false && i + 1 <= MapWidth - 1 && Map[i + 1, j - 1].isHide == false)
@@ -277,7 +277,7 @@ public class GameMap : MonoBehaviour
         {
             // The left border line keeps the VerticalLine prefab's own size, because sizeDelta is
             // never set in this branch.
-            GameObject hLine = (GameObject)GameObject.Instantiate(VerticalLine);
+            GameObject hLine = GameObject.Instantiate(VerticalLine);
             hLine.transform.SetParent(this.transform);
             hLine.transform.localPosition = new Vector3(-(spriteWidth / 2 + 1 + gap), 0, 0) + Map[i, j].transform.localPosition;
             Vector3 point = MapOutLine.transform.InverseTransformPoint(hLine.transform.position);
@@ -295,7 +295,7 @@ public class GameMap : MonoBehaviour
         {
             if (Map[i + 1, j].isHide == true)
             {
-                GameObject hLine = (GameObject)GameObject.Instantiate(HorizontalLine);
+                GameObject hLine = GameObject.Instantiate(HorizontalLine);
                 hLine.transform.SetParent(this.transform);
 
                 if (j - 1 >= 0 && Map[i+1, j - 1].isHide == false && j+1<=MapHeight-1 && Map[i + 1, j + 1].isHide == false)
@@ -339,7 +339,7 @@ public class GameMap : MonoBehaviour
         {
             // The bottom border uses the HorizontalLine prefab's own size, because no sizeDelta is
             // set.
-            GameObject hLine = (GameObject)GameObject.Instantiate(HorizontalLine);
+            GameObject hLine = GameObject.Instantiate(HorizontalLine);
             hLine.transform.SetParent(this.transform);
             hLine.transform.localPosition = new Vector3(0, -(spriteWidth / 2 + 1 + gap), 0) + Map[i, j].transform.localPosition;
             Vector3 point = MapOutLine.transform.InverseTransformPoint(hLine.transform.position);
@@ -355,7 +355,7 @@ public class GameMap : MonoBehaviour
         {
             if (Map[i - 1, j].isHide == true)
             {
-                GameObject hLine = (GameObject)GameObject.Instantiate(HorizontalLine);
+                GameObject hLine = GameObject.Instantiate(HorizontalLine);
                 hLine.transform.SetParent(this.transform);
 
                 if (j - 1 >= 0 && Map[i-1, j - 1].isHide == false && j+1 <=MapHeight-1 && Map[i - 1, j + 1].isHide == false)
@@ -398,7 +398,7 @@ public class GameMap : MonoBehaviour
         else if (i == 0)
         {
             // The top border (row 0) also uses the prefab's own size.
-            GameObject hLine = (GameObject)GameObject.Instantiate(HorizontalLine);
+            GameObject hLine = GameObject.Instantiate(HorizontalLine);
             hLine.transform.SetParent(this.transform);
             hLine.transform.localPosition = new Vector3(0, spriteWidth / 2 + 1 + gap, 0) + Map[i, j].transform.localPosition;
             Vector3 point = MapOutLine.transform.InverseTransformPoint(hLine.transform.position);
@@ -451,10 +451,10 @@ public class GameMap : MonoBehaviour
             foreach (string pos in tempPosition)
             {
                 string[] temp = pos.Split(',');
-                int temp1 = int.Parse(temp[0]);
-                int temp2 = int.Parse(temp[1]);
-                Map[temp1, temp2].isHide = true;
-                Map[temp1, temp2].Status = 0;
+                int row = int.Parse(temp[0]);
+                int column = int.Parse(temp[1]);
+                Map[row, column].isHide = true;
+                Map[row, column].Status = 0;
             }
         }
 

@@ -211,7 +211,7 @@ public class GameOver : MonoBehaviour
 			{
 				// Progress counts the level just cleared, so EasyLevel 104 gives round(105 / 210 *
 				// 100, 1) = 50%.
-				reachProgress.text = Math.Round((double)((ProfileManager.userProfile.EasyLevel + 1) / 210f * 100), 1).ToString() + "%";
+				reachProgress.text = Math.Round((ProfileManager.userProfile.EasyLevel + 1) / 210f * 100, 1).ToString() + "%";
 			}
 			else
 			{
@@ -230,7 +230,7 @@ public class GameOver : MonoBehaviour
 
 			if (ProfileManager.userProfile.NormalLevel < 150)
 			{
-				reachProgress.text = Math.Round((double)((ProfileManager.userProfile.NormalLevel + 1) / 150f * 100), 1).ToString() + "%";
+				reachProgress.text = Math.Round((ProfileManager.userProfile.NormalLevel + 1) / 150f * 100, 1).ToString() + "%";
 			}
 			else
 			{
@@ -249,7 +249,7 @@ public class GameOver : MonoBehaviour
 
 			if (ProfileManager.userProfile.HardLevel < 90)
 			{
-				reachProgress.text = Math.Round((double)((ProfileManager.userProfile.HardLevel + 1) / 90f * 100), 1).ToString() + "%";
+				reachProgress.text = Math.Round((ProfileManager.userProfile.HardLevel + 1) / 90f * 100, 1).ToString() + "%";
 			}
 			else
 			{
@@ -268,7 +268,7 @@ public class GameOver : MonoBehaviour
 
 			if (ProfileManager.userProfile.ChallengeLevel < 60)
 			{
-				reachProgress.text = Math.Round((double)((ProfileManager.userProfile.ChallengeLevel + 1) / 60f * 100), 1).ToString() + "%";
+				reachProgress.text = Math.Round((ProfileManager.userProfile.ChallengeLevel + 1) / 60f * 100, 1).ToString() + "%";
 			}
 			else
 			{

@@ -128,7 +128,7 @@ public class LevelSelectPageView : MonoBehaviour
 			        // With 15 levels per page, the page index is ceil((levelCount + 1) / 15) - 1;
 			        // for example levelCount 14 gives ceil(15/15) - 1 = 0, and levelCount 15 gives
 			        // ceil(16/15) - 1 = 1.
-			        page = Mathf.CeilToInt((float)(levelCount + 1) / (float)maxItemInPage) - 1;
+			        page = Mathf.CeilToInt((float)(levelCount + 1) / maxItemInPage) - 1;
 				}
 				else
 				{
@@ -141,7 +141,7 @@ public class LevelSelectPageView : MonoBehaviour
 				levelCount = ProfileManager.userProfile.NormalLevel;
 				if(levelCount <= 149)
 				{
-			        page = Mathf.CeilToInt((float)(levelCount + 1) / (float)maxItemInPage) - 1;
+			        page = Mathf.CeilToInt((float)(levelCount + 1) / maxItemInPage) - 1;
 				}
 				else
 				{
@@ -152,7 +152,7 @@ public class LevelSelectPageView : MonoBehaviour
 				levelCount = ProfileManager.userProfile.HardLevel;
 				if(levelCount <= 89)
 				{
-			        page = Mathf.CeilToInt((float)(levelCount + 1) / (float)maxItemInPage) - 1;
+			        page = Mathf.CeilToInt((float)(levelCount + 1) / maxItemInPage) - 1;
 				}
 				else
 				{
@@ -163,7 +163,7 @@ public class LevelSelectPageView : MonoBehaviour
 				levelCount = ProfileManager.userProfile.ChallengeLevel;
 				if(levelCount <= 59)
 				{
-			        page = Mathf.CeilToInt((float)(levelCount + 1) / (float)maxItemInPage) - 1;
+			        page = Mathf.CeilToInt((float)(levelCount + 1) / maxItemInPage) - 1;
 				}
 				else
 				{

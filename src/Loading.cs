@@ -55,7 +55,7 @@ public class Loading : MonoBehaviour
     void SetLoadingPercentage(int DisplayProgress)
     {
         // Example: 37 maps to a fill amount of 0.37.
-        LoaingImage.fillAmount = (float)DisplayProgress*0.01f; 
+        LoaingImage.fillAmount = DisplayProgress*0.01f; 
     }
 
 }

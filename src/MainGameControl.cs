@@ -576,7 +576,7 @@ public class MainGameControl : MonoBehaviour
                         GameObject blocks = GameObject.Find("Middle");
                         foreach (Transform item in blocks.transform)
                         {
-                            ((Transform)item).GetComponent<DragSprite>().enabled = true;
+                            item.GetComponent<DragSprite>().enabled = true;
                         }
                     }
                 }
@@ -625,7 +625,7 @@ public class MainGameControl : MonoBehaviour
                 GameObject blocks = GameObject.Find("Middle");
                 foreach (Transform item in blocks.transform)
                 {
-                    ((Transform)item).GetComponent<DragSprite>().enabled = true;
+                    item.GetComponent<DragSprite>().enabled = true;
                 }
             }
         }

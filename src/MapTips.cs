@@ -58,7 +58,7 @@ public class MapTips : MonoBehaviour
         {
             for (int j = 0; j < MapHeight; j++) //列
             {
-                temp = (GameObject)GameObject.Instantiate(BigMap);
+                temp = GameObject.Instantiate(BigMap);
                 Map[i, j] = temp.GetComponent<SpriteTipsClass>();
                 Map[i, j].Sprite = temp;
 

@@ -163,7 +163,7 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 currentLevel = ProfileManager.userProfile.EasyLevel;
                 if (currentLevel <= 209)
                 {
-                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / (float)ItemNums) - 1;
+                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / ItemNums) - 1;
                 }
                 else
                 {
@@ -176,7 +176,7 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 currentLevel = ProfileManager.userProfile.NormalLevel;
                 if (currentLevel <= 149)
                 {
-                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / (float)ItemNums) - 1;
+                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / ItemNums) - 1;
                 }
                 else
                 {
@@ -188,7 +188,7 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 currentLevel = ProfileManager.userProfile.HardLevel;
                 if (currentLevel <= 89)
                 {
-                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / (float)ItemNums) - 1;
+                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / ItemNums) - 1;
                 }
                 else
                 {
@@ -200,7 +200,7 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 currentLevel = ProfileManager.userProfile.ChallengeLevel;
                 if (currentLevel <= 59)
                 {
-                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / (float)ItemNums) - 1;
+                    lastPage = Mathf.CeilToInt((float)(currentLevel + 1) / ItemNums) - 1;
                 }
                 else
                 {
@@ -241,7 +241,7 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 // 2/3 and 1.
                 if (count != 1)
                 {
-                    page = (float)i / (float)(count - 1);
+                    page = (float)i / (count - 1);
                 }
                 pages.Add(page);
             }
