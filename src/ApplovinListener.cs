@@ -28,39 +28,39 @@ public class ApplovinListener:MonoBehaviour
 			case 1:
 				// Integer Range excludes the upper bound, so the bonus is -10 to 10 and the grant
 				// is 90 to 110 coins, e.g. -3 gives 97.
-				int num1 = Random.Range (-10, 11);
-				ProfileManager.userProfile.RandomCoin = num1;
-				ProfileManager.userProfile.Coins += 100 + num1;
+				int bonus1 = Random.Range (-10, 11);
+				ProfileManager.userProfile.RandomCoin = bonus1;
+				ProfileManager.userProfile.Coins += 100 + bonus1;
 				TipsInfo.instance.ClosedFailedGoods ();
 				TipsInfo.instance.showAddCoin ();
 				break;
 
 			case 2:
-				int nums2 = Random.Range (-10, 11);
-				ProfileManager.userProfile.RandomCoin = nums2;
+				int bonus2 = Random.Range (-10, 11);
+				ProfileManager.userProfile.RandomCoin = bonus2;
 				LevelSelect.instance.GetJumpValue ();
-				ProfileManager.userProfile.Coins += 100 + nums2;
+				ProfileManager.userProfile.Coins += 100 + bonus2;
 				LevelSelect.instance.ShowWatchAdCompleted ();
 				break;
 			case 3:
-				int num3 = Random.Range (-10, 11);
-				ProfileManager.userProfile.RandomCoin = num3;
+				int bonus3 = Random.Range (-10, 11);
+				ProfileManager.userProfile.RandomCoin = bonus3;
 				TaskSettings.instance.GetJumpValue ();
-				ProfileManager.userProfile.Coins += 100 + num3;
+				ProfileManager.userProfile.Coins += 100 + bonus3;
 				TaskSettings.instance.ShowWatchAdCompleted ();
 				break;
 			case 4:
-				int num4 = Random.Range (-10, 11);
-				ProfileManager.userProfile.RandomCoin = num4;
-				ProfileManager.userProfile.Coins += 100 + num4;
+				int bonus4 = Random.Range (-10, 11);
+				ProfileManager.userProfile.RandomCoin = bonus4;
+				ProfileManager.userProfile.Coins += 100 + bonus4;
 				GameOver.insance.ShowWatchAdCompleted ();
 				GameOver.insance.GetJumpValue ();
 
 				break;
 			case 5:
-				int num5 = Random.Range (-10, 11);
-				ProfileManager.userProfile.RandomCoin = num5;
-				ProfileManager.userProfile.Coins += 100 + num5;
+				int bonus5 = Random.Range (-10, 11);
+				ProfileManager.userProfile.RandomCoin = bonus5;
+				ProfileManager.userProfile.Coins += 100 + bonus5;
 				GameOverDailyTask.instance.ShowWatchAdCompleted ();
 				GameOverDailyTask.instance.GetJumpValue ();
 				break;

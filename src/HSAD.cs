@@ -370,38 +370,38 @@ public class HSAD : MonoBehaviour
 
                 case 1:
                     // The bonus is kept in RandomCoin as well as added to Coins.
-                    int num1 = UnityEngine.Random.Range(-10, 11);
-                    ProfileManager.userProfile.RandomCoin = num1;
-                    ProfileManager.userProfile.Coins += 100 + num1;
+                    int bonus1 = UnityEngine.Random.Range(-10, 11);
+                    ProfileManager.userProfile.RandomCoin = bonus1;
+                    ProfileManager.userProfile.Coins += 100 + bonus1;
                     TipsInfo.instance.ClosedFailedGoods();
                     TipsInfo.instance.showAddCoin();
                     break;
 
                 case 2:
-                    int nums2 = UnityEngine.Random.Range(-10, 11);
-                    ProfileManager.userProfile.RandomCoin = nums2;
+                    int bonus2 = UnityEngine.Random.Range(-10, 11);
+                    ProfileManager.userProfile.RandomCoin = bonus2;
                     LevelSelect.instance.GetJumpValue();
-                    ProfileManager.userProfile.Coins += 100 + nums2;
+                    ProfileManager.userProfile.Coins += 100 + bonus2;
                     LevelSelect.instance.ShowWatchAdCompleted();
                     break;
                 case 3:
-                    int num3 = UnityEngine.Random.Range(-10, 11);
-                    ProfileManager.userProfile.RandomCoin = num3;
+                    int bonus3 = UnityEngine.Random.Range(-10, 11);
+                    ProfileManager.userProfile.RandomCoin = bonus3;
                     TaskSettings.instance.GetJumpValue();
-                    ProfileManager.userProfile.Coins += 100 + num3;
+                    ProfileManager.userProfile.Coins += 100 + bonus3;
                     TaskSettings.instance.ShowWatchAdCompleted();
                     break;
                 case 4:
-                    int num4 = UnityEngine.Random.Range(-10, 11);
-                    ProfileManager.userProfile.RandomCoin = num4;
-                    ProfileManager.userProfile.Coins += 100 + num4;
+                    int bonus4 = UnityEngine.Random.Range(-10, 11);
+                    ProfileManager.userProfile.RandomCoin = bonus4;
+                    ProfileManager.userProfile.Coins += 100 + bonus4;
                     GameOver.insance.ShowWatchAdCompleted();
                     GameOver.insance.GetJumpValue();
                     break;
                 case 5:
-                    int num5 = UnityEngine.Random.Range(-10, 11);
-                    ProfileManager.userProfile.RandomCoin = num5;
-                    ProfileManager.userProfile.Coins += 100 + num5;
+                    int bonus5 = UnityEngine.Random.Range(-10, 11);
+                    ProfileManager.userProfile.RandomCoin = bonus5;
+                    ProfileManager.userProfile.Coins += 100 + bonus5;
                     GameOverDailyTask.instance.ShowWatchAdCompleted();
                     GameOverDailyTask.instance.GetJumpValue();
                     break;
@@ -427,38 +427,38 @@ public class HSAD : MonoBehaviour
                         break;
 
                     case 1:
-                        int num1 = UnityEngine.Random.Range(-10, 11);
-                        ProfileManager.userProfile.RandomCoin = num1;
-                        ProfileManager.userProfile.Coins += 100 + num1;
+                        int bonus1 = UnityEngine.Random.Range(-10, 11);
+                        ProfileManager.userProfile.RandomCoin = bonus1;
+                        ProfileManager.userProfile.Coins += 100 + bonus1;
                         TipsInfo.instance.ClosedFailedGoods();
                         TipsInfo.instance.showAddCoin();
                         break;
 
                     case 2:
-                        int nums2 = UnityEngine.Random.Range(-10, 11);
-                        ProfileManager.userProfile.RandomCoin = nums2;
+                        int bonus2 = UnityEngine.Random.Range(-10, 11);
+                        ProfileManager.userProfile.RandomCoin = bonus2;
                         LevelSelect.instance.GetJumpValue();
-                        ProfileManager.userProfile.Coins += 100 + nums2;
+                        ProfileManager.userProfile.Coins += 100 + bonus2;
                         LevelSelect.instance.ShowWatchAdCompleted();
                         break;
                     case 3:
-                        int num3 = UnityEngine.Random.Range(-10, 11);
-                        ProfileManager.userProfile.RandomCoin = num3;
+                        int bonus3 = UnityEngine.Random.Range(-10, 11);
+                        ProfileManager.userProfile.RandomCoin = bonus3;
                         TaskSettings.instance.GetJumpValue();
-                        ProfileManager.userProfile.Coins += 100 + num3;
+                        ProfileManager.userProfile.Coins += 100 + bonus3;
                         TaskSettings.instance.ShowWatchAdCompleted();
                         break;
                     case 4:
-                        int num4 = UnityEngine.Random.Range(-10, 11);
-                        ProfileManager.userProfile.RandomCoin = num4;
-                        ProfileManager.userProfile.Coins += 100 + num4;
+                        int bonus4 = UnityEngine.Random.Range(-10, 11);
+                        ProfileManager.userProfile.RandomCoin = bonus4;
+                        ProfileManager.userProfile.Coins += 100 + bonus4;
                         GameOver.insance.ShowWatchAdCompleted();
                         GameOver.insance.GetJumpValue();
                         break;
                     case 5:
-                        int num5 = UnityEngine.Random.Range(-10, 11);
-                        ProfileManager.userProfile.RandomCoin = num5;
-                        ProfileManager.userProfile.Coins += 100 + num5;
+                        int bonus5 = UnityEngine.Random.Range(-10, 11);
+                        ProfileManager.userProfile.RandomCoin = bonus5;
+                        ProfileManager.userProfile.Coins += 100 + bonus5;
                         GameOverDailyTask.instance.ShowWatchAdCompleted();
                         GameOverDailyTask.instance.GetJumpValue();
                         break;

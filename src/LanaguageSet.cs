@@ -12,7 +12,7 @@ public class LanaguageSet : MonoBehaviour
         Debug.Log("systemLanguage:" + Application.systemLanguage);
  
         // Forces English whatever the system language logged above is.
-        LocalizationManager.CurrentLanguage = MyLanaguage.English.ToString(); ;
+        LocalizationManager.CurrentLanguage = MyLanaguage.English.ToString();
     }
 	
 	// Update is called once per frame
