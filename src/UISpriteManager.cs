@@ -63,8 +63,7 @@ public class UISpriteManager : MonoBehaviour {
         if (UIAltasDic.ContainsKey(_spriteAtlasPath))
         {
             UnityEngine.Object[] _atlas = UIAltasDic[_spriteAtlasPath];
-            Sprite m_temSprite = SpriteFormAtlas(_atlas, _spriteName);
-            return m_temSprite;
+            return SpriteFormAtlas(_atlas, _spriteName);
         }
 
         return null;
