@@ -173,13 +173,13 @@ public static class Program
         if (text != null) parts.Add("text=\"" + text.text + "\"" + (text.enabled ? "" : " (hidden)"));
         Image image = t.GetComponent<Image>();
         if (image != null && image.enabled && image.shownSprite != null) parts.Add("sprite=" + image.shownSprite.name);
-        if (image != null && image.enabled && image.color.a < 1) parts.Add("alpha=" + image.color.a.ToString("0.##", CultureInfo.InvariantCulture));
-        if (image != null && image.fillAmount < 1) parts.Add("fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+        if (image != null && image.enabled && image.color.a < 1) parts.Add("alpha=" + Number(image.color.a));
+        if (image != null && image.fillAmount < 1) parts.Add("fill=" + Number(image.fillAmount));
         CanvasGroup group = t.GetComponent<CanvasGroup>();
-        if (group != null && group.alpha < 1) parts.Add("alpha=" + group.alpha.ToString("0.##", CultureInfo.InvariantCulture));
+        if (group != null && group.alpha < 1) parts.Add("alpha=" + Number(group.alpha));
         Button button = t.GetComponent<Button>();
         if (button != null && !button.interactable) parts.Add("interactable=false");
-        if (t.localScale != Vector3.one) parts.Add("scale=" + t.localScale.x.ToString("0.##", CultureInfo.InvariantCulture));
+        if (t.localScale != Vector3.one) parts.Add("scale=" + Number(t.localScale.x));
         foreach (Component c in t.gameObject.GetComponents())
         {
             if (c is Behaviour b && !b.enabled && !(c is Graphic)) parts.Add(c.GetType().Name + " disabled");

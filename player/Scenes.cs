@@ -43,8 +43,7 @@ public static partial class Scenes
     }
     static Button Btn(string name, Transform parent, float x = 0, float y = 0, bool active = true)
     {
-        Img(name, parent, name, x, y, active);
-        return parent.Find(name).gameObject.AddComponent<Button>();
+        return Img(name, parent, name, x, y, active).gameObject.AddComponent<Button>();
     }
     static Button Wire(Button b, Action a) { b.onClick.AddPersistentListener(() => a()); return b; }
     static Animation Anim(GameObject g, params string[] clips)
@@ -380,10 +379,9 @@ public static partial class Scenes
     /// <summary>The page prefab: 15 level slots whose root is the tier panel.</summary>
     static GameObject LevelPage(GameObject panel)
     {
-        GameObject page = null;
-        Runtime.Build(() =>
+        return Asset(() =>
         {
-            page = UI("ItemPrefab", null);
+            GameObject page = UI("ItemPrefab", null);
             ((RectTransform)page.transform).sizeDelta = new Vector2(600, 800);
             page.AddComponent<LoopListViewItem2>();
             page.AddComponent<ListItem14>();
@@ -402,8 +400,8 @@ public static partial class Scenes
                 item.NowSprite = Spr("level_current");
                 item.lockedSprite = Spr("level_locked");
             }
-        }, true);
-        return page;
+            return page;
+        });
     }
 
     // ---- prefabs ----

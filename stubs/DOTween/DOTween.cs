@@ -86,6 +86,14 @@ namespace DG.Tweening
             t.apply = v => set(Vector3.LerpUnclamped(start, to, v));
             return Add(t);
         }
+        internal static Tweener To(UnityEngine.Object target, Func<float> from, Action<float> set, float to, float duration)
+        {
+            float start = 0;
+            var t = new Tweener { target = target, duration = duration };
+            t.begin = () => start = from();
+            t.apply = v => set(start + (to - start) * v);
+            return Add(t);
+        }
     }
 
     public static class ShortcutExtensions
@@ -101,34 +109,21 @@ namespace DG.Tweening
         /// <summary>Moves one axis only: the others keep their value at each step.</summary>
         static Tweener Axis(Transform t, int axis, bool local, float to, float duration)
         {
-            float start = 0;
-            var tw = new Tweener { target = t, duration = duration };
-            tw.begin = () => { Vector3 p = local ? t.localPosition : t.position; start = axis == 0 ? p.x : p.y; };
-            tw.apply = v =>
+            return DOTween.To(t, () => { Vector3 p = local ? t.localPosition : t.position; return axis == 0 ? p.x : p.y; }, a =>
             {
                 Vector3 p = local ? t.localPosition : t.position;
-                float a = start + (to - start) * v;
                 if (axis == 0) p.x = a; else p.y = a;
                 if (local) t.localPosition = p; else t.position = p;
-            };
-            return DOTween.Add(tw);
+            }, to, duration);
         }
 
         public static Tweener DOFade(this Image image, float to, float duration)
         {
-            float start = 0;
-            var t = new Tweener { target = image, duration = duration };
-            t.begin = () => start = image.color.a;
-            t.apply = v => { Color c = image.color; c.a = start + (to - start) * v; image.color = c; };
-            return DOTween.Add(t);
+            return DOTween.To(image, () => image.color.a, a => { Color c = image.color; c.a = a; image.color = c; }, to, duration);
         }
         public static Tweener DOFade(this CanvasGroup group, float to, float duration)
         {
-            float start = 0;
-            var t = new Tweener { target = group, duration = duration };
-            t.begin = () => start = group.alpha;
-            t.apply = v => group.alpha = start + (to - start) * v;
-            return DOTween.Add(t);
+            return DOTween.To(group, () => group.alpha, a => group.alpha = a, to, duration);
         }
     }
 

@@ -119,7 +119,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string method, object arg = null) { owner.SendMessage(method, arg); }
-        public bool CompareTag(string t) { return owner.tag == t; }
+        public bool CompareTag(string t) { return owner.CompareTag(t); }
     }
 
     public class Behaviour : Component
@@ -365,7 +365,8 @@ namespace UnityEngine
         }
         static Transform CopyHierarchy(Transform src, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = src is RectTransform ? GameObject.CreateUI(src.gameObject.name + (parent == null ? "(Clone)" : "")) : new GameObject(src.gameObject.name + (parent == null ? "(Clone)" : ""));
+            string name = src.gameObject.name + (parent == null ? "(Clone)" : "");
+            var g = src is RectTransform ? GameObject.CreateUI(name) : new GameObject(name);
             g.tag = src.gameObject.tag;
             g.active = src.gameObject.active;
             map[src.gameObject] = g;

@@ -191,18 +191,25 @@ namespace UnityEngine
             clips.Add(c);
             return c;
         }
-        public bool Play(string name)
+        /// <summary>The clip of that name, or null with Unity's warning.</summary>
+        Clip Named(string name)
         {
             Clip c = clips.FirstOrDefault(x => x.name == name);
-            if (c == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
+            if (c == null) Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!");
+            return c;
+        }
+        public bool Play(string name)
+        {
+            Clip c = Named(name);
+            if (c == null) return false;
             queue.Clear();
             Start(c);
             return true;
         }
         public void PlayQueued(string name)
         {
-            Clip c = clips.FirstOrDefault(x => x.name == name);
-            if (c == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return; }
+            Clip c = Named(name);
+            if (c == null) return;
             if (playing == null) Start(c); else queue.Enqueue(c);
         }
         void Start(Clip c)

@@ -153,16 +153,18 @@ namespace UnityEngine.UI
             {
                 normalized = value;
                 if (content == null) return;
-                float view = (viewport ?? (RectTransform)transform).sizeDelta.x, width = content.sizeDelta.x;
-                content.localPosition = new Vector3((width - view) / 2 - Mathf.Max(0, width - view) * value, content.localPosition.y, content.localPosition.z);
+                float slack = Slack();
+                content.localPosition = new Vector3(slack / 2 - Mathf.Max(0, slack) * value, content.localPosition.y, content.localPosition.z);
             }
         }
+        /// <summary>How much wider the content is than the viewport.</summary>
+        float Slack() { return content.sizeDelta.x - (viewport ?? (RectTransform)transform).sizeDelta.x; }
         public virtual void OnBeginDrag(PointerEventData e) { }
         public virtual void OnDrag(PointerEventData e)
         {
             if (content == null) return;
-            float view = (viewport ?? (RectTransform)transform).sizeDelta.x, width = content.sizeDelta.x;
-            if (width > view) normalized = Mathf.Clamp01(normalized - e.delta.x / (width - view));
+            float slack = Slack();
+            if (slack > 0) normalized = Mathf.Clamp01(normalized - e.delta.x / slack);
             horizontalNormalizedPosition = normalized;
         }
         public virtual void OnEndDrag(PointerEventData e) { }
